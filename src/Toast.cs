@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class Toast
+{
+    [SerializeField]
+    public string msg;
+
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 提现记录元素
+/// </summary>
+public class WithDrawItem : UIItemBase
+{
+    public GameObject[] m_ReviewLabel;
+    
+    public Text m_WithDrawCoinLabel;
+    public Text m_WithDrawTime;
+
+    public void Init(WithdrawalRecord withdrawalRecord){
+        CheckState(withdrawalRecord);
+        m_WithDrawCoinLabel.text = withdrawalRecord.amount;
+        m_WithDrawTime.text = withdrawalRecord.date;
+    }
+
+    private void CheckState(WithdrawalRecord wr){
+        int num =wr.status;
+        GameObject go = null;
+        switch (num)
+        {
+            // Status 1 shows label 0, status 2 label 1, and status 6 label 2.
+            case 1:
+                go = OpenGameObj(0);
+                go.GetComponent<Text>().text = "提现成功";
+            break;
+            case 2:
+                go = OpenGameObj(1);
+                go.GetComponent<Text>().text = "提现失败";
+            break;
+            case 6:
+                go = OpenGameObj(2);
+                go.GetComponent<Text>().text = "审核中";                
+            break;
+        }
+        // Any other status leaves go null, so this line throws.
+        go.transform.Find("Text").GetComponent<Text>().text = wr.info;
+    }
+    //遍历出当前状态
+    public GameObject OpenGameObj(int num)
+    {
+        GameObject TargetGo = null;
+        for (int i = 0; i < m_ReviewLabel.Length;i++)
+        {
+            // Only the label at index num is shown and the rest are hidden; its child Text wraps
+            // horizontally and overflows vertically.
+            if(i == num)
+            {   
+                TargetGo = m_ReviewLabel[i];
+                m_ReviewLabel[i].SetActive(true);
+                Text tmp = m_ReviewLabel[i].transform.Find("Text").GetComponent<Text>();
+                tmp.horizontalOverflow = HorizontalWrapMode.Wrap;
+                tmp.verticalOverflow = VerticalWrapMode.Overflow;
+            }else{
+                m_ReviewLabel[i].SetActive(false);
+            }
+        }
+        return TargetGo;
+    }
+}
