@@ -1,6 +1,5 @@
 using DG.Tweening;
 using HiDebugTree;
-using NetWork;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;

@@ -73,7 +73,7 @@ public class RotationTest : MonoBehaviour
                         SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ReduceTurntableCount(1);
                         _FinishCallback?.Invoke(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.TurntableCount);
 
-                        SingletonBase<UIManager>.Instance.OpenPanel<GetGoodsPanel>(3).InitWinLuckDrawInfo();
+                        (SingletonBase<UIManager>.Instance.OpenPanel<GetGoodsPanel>(3) as GetGoodsPanel).InitWinLuckDrawInfo();
 
                         // The close button and panel button were disabled when the spin began and
                         // are only turned back on here.

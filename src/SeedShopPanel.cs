@@ -98,8 +98,9 @@ public class SeedShopPanel : UIPanelBase
                         {
                           
                             TSingleton<GartaLioCallback>.Instance.showAd(AD_ID.JinPinGuo,()=>{
-                                  // A tree planted from an ad consumes no golden apple.
+                                  // A tree planted from an ad consumes no golden apple, but one of the day's ad plantings.
                                   SingletonBase<DataManager>.Instance.PlayerData.Plant(2);
+                                  SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ReduceGoldenAppleADCount(1);
                              goldTxt.text = string.Format("金苹果x{0}", SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Count);
                              SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
                             }, () => {

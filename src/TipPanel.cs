@@ -132,7 +132,7 @@ public class TipPanel : UIPanelBase
 		// flag is then written so later closes skip it.
 		if (!PlayerPrefs.HasKey("FirstLogin") || PlayerPrefs.GetInt("FirstLogin") != 1)
 		{
-			SingletonBase<UIManager>.Instance.OpenPanel<Guide>();
+			SingletonBase<UIManager>.Instance.OpenPanel<Guide>(2000);
 			PlayerPrefs.SetInt("FirstLogin", 1);
 		}
 	}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 红点节点，挂在按钮上
+/// </summary>
+public class RedDotNode : MonoBehaviour
+{
+    [SerializeField] private List<RedDotType> m_RedDotTypes;
+    [SerializeField] private GameObject m_RedDot;
+
+    private void Awake()
+    {
+        if (m_RedDotTypes == null)
+            m_RedDotTypes = new List<RedDotType>();
+        SingletonBase<RedDotManager>.Instance.RegisterRedDot(m_RedDotTypes, this);
+        // 显示当前状态
+        SetData(SingletonBase<RedDotManager>.Instance.Check(m_RedDotTypes));
+    }
+
+    private void OnDestroy()
+    {
+        if (m_RedDotTypes == null)
+            return;
+        // UnRegisterRedDot takes the node out of one type's list per call, so once per type.
+        for (int i = 0; i < m_RedDotTypes.Count; i++)
+        {
+            SingletonBase<RedDotManager>.Instance.UnRegisterRedDot(this);
+        }
+    }
+
+    public List<RedDotType> GetRedDotTypes()
+    {
+        return m_RedDotTypes;
+    }
+
+    /// <summary>
+    /// 显示/隐藏红点
+    /// </summary>
+    public void SetData(bool isShow)
+    {
+        if (m_RedDot != null)
+            m_RedDot.SetActive(isShow);
+    }
+}

@@ -1,0 +1,98 @@
+// Stand-in for the Unity engine: Application, Screen, Debug (log to standard error), UnityException.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13
+    }
+
+    public static class Application
+    {
+        /// <summary>The folder named by PERSISTENT_DATA_PATH (read at each access), else LocalApplicationData/orchard; created when missing.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "orchard");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static bool isEditor => false;
+        public static bool isPlaying => true;
+        public static string version => "1.0";
+
+        /// <summary>As the host quits: OnApplicationPause/Focus/Quit on every script.</summary>
+        public static void Quit() => EngineHost.Quit();
+    }
+
+    public static class Screen
+    {
+        public static int width => 1080;
+        public static int height => 1920;
+        public static Rect safeArea => new Rect(0, 0, width, height);
+        public static int sleepTimeout { get; set; }
+    }
+
+    public enum LogType
+    {
+        Error = 0,
+        Assert = 1,
+        Warning = 2,
+        Log = 3,
+        Exception = 4
+    }
+
+    public interface ILogger
+    {
+        bool logEnabled { get; set; }
+        void Log(LogType logType, object message);
+    }
+
+    public class Logger : ILogger
+    {
+        public bool logEnabled { get; set; } = true;
+
+        public void Log(LogType logType, object message)
+        {
+            if (logEnabled) Console.Error.WriteLine((logType == LogType.Log ? "" : logType + ": ") + (message ?? "Null"));
+        }
+    }
+
+    /// <summary>Writes to standard error while unityLogger.logEnabled.</summary>
+    public static class Debug
+    {
+        public static ILogger unityLogger { get; } = new Logger();
+
+        public static void Log(object message) => unityLogger.Log(LogType.Log, message);
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogWarning(object message) => unityLogger.Log(LogType.Warning, message);
+        public static void LogWarning(object message, Object context) => LogWarning(message);
+        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
+        public static void LogError(object message) => unityLogger.Log(LogType.Error, message);
+        public static void LogError(object message, Object context) => LogError(message);
+        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+        public static void LogException(Exception exception) => unityLogger.Log(LogType.Exception, exception);
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message)
+        {
+        }
+    }
+}

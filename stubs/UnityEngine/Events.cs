@@ -1,0 +1,83 @@
+// Stand-in for the Unity engine: UnityEngine.Events (UnityAction, UnityEvent with runtime listeners only).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+    /// <summary>Listeners added at run time; Invoke calls those present when it starts.</summary>
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        private readonly List<Delegate> m_Listeners = new List<Delegate>();
+
+        internal void Add(Delegate d)
+        {
+            if (d != null) m_Listeners.Add(d);
+        }
+
+        internal void Remove(Delegate d) => m_Listeners.RemoveAll(x => x.Equals(d));
+
+        internal Delegate[] Snapshot() => m_Listeners.ToArray();
+
+        public void RemoveAllListeners() => m_Listeners.Clear();
+
+        public int GetPersistentEventCount() => 0;
+
+        /// <summary>Stand-in extra: how many run-time listeners there are.</summary>
+        public int listenerCount => m_Listeners.Count;
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) => Add(call);
+        public void RemoveListener(UnityAction call) => Remove(call);
+
+        public void Invoke()
+        {
+            foreach (UnityAction a in Snapshot()) a();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) => Add(call);
+        public void RemoveListener(UnityAction<T0> call) => Remove(call);
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> a in Snapshot()) a(arg0);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1> call) => Add(call);
+        public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
+
+        public void Invoke(T0 arg0, T1 arg1)
+        {
+            foreach (UnityAction<T0, T1> a in Snapshot()) a(arg0, arg1);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
+        public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
+        {
+            foreach (UnityAction<T0, T1, T2> a in Snapshot()) a(arg0, arg1, arg2);
+        }
+    }
+}

@@ -1,0 +1,128 @@
+// Stand-in for the Unity engine: Time (driven by EngineHost.Tick) and Input (keys pressed by the host).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double s_Time;
+        private static double s_Unscaled;
+        private static float s_Delta;
+        private static float s_UnscaledDelta;
+
+        public static float time => (float)s_Time;
+        public static float unscaledTime => (float)s_Unscaled;
+        public static float realtimeSinceStartup => (float)s_Unscaled;
+        public static float deltaTime => s_Delta;
+        public static float unscaledDeltaTime => s_UnscaledDelta;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+
+        internal static void Advance()
+        {
+            int rate = Application.targetFrameRate;
+            s_UnscaledDelta = 1f / (rate > 0 ? rate : 30);
+            s_Delta = s_UnscaledDelta * timeScale;
+            s_Time += s_Delta;
+            s_Unscaled += s_UnscaledDelta;
+            frameCount++;
+        }
+
+        internal static void Reset()
+        {
+            s_Time = 0;
+            s_Unscaled = 0;
+            s_Delta = 0;
+            s_UnscaledDelta = 0;
+            timeScale = 1f;
+            frameCount = 0;
+        }
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> s_Next = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
+
+        internal static void Press(KeyCode[] keys)
+        {
+            foreach (var k in keys) s_Next.Add(k);
+        }
+
+        internal static void BeginFrame()
+        {
+            s_Up.Clear();
+            foreach (var k in s_Down)
+            {
+                if (!s_Next.Contains(k)) s_Up.Add(k);
+            }
+            s_Down.Clear();
+            s_Down.UnionWith(s_Next);
+            s_Next.Clear();
+        }
+
+        internal static void Reset()
+        {
+            s_Next.Clear();
+            s_Down.Clear();
+            s_Up.Clear();
+        }
+
+        public static bool GetKey(KeyCode key) => s_Down.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
+        public static bool anyKey => s_Down.Count > 0;
+        public static bool anyKeyDown => s_Down.Count > 0;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
+        public static Vector3 mousePosition => Vector3.zero;
+        public static int touchCount => 0;
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Clear = 12,
+        Return = 13,
+        Pause = 19,
+        Escape = 27,
+        Space = 32,
+        Comma = 44,
+        Minus = 45,
+        Period = 46,
+        Slash = 47,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        Semicolon = 59,
+        Equals = 61,
+        LeftBracket = 91,
+        Backslash = 92,
+        RightBracket = 93,
+        BackQuote = 96,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127,
+        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        KeypadEnter = 271,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
+        Insert = 277,
+        Home = 278,
+        End = 279,
+        PageUp = 280,
+        PageDown = 281,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        RightShift = 303,
+        LeftShift = 304,
+        RightControl = 305,
+        LeftControl = 306,
+        RightAlt = 307,
+        LeftAlt = 308,
+        Menu = 319,
+        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+    }
+}

@@ -1,0 +1,114 @@
+// Stand-in for the Unity engine: UnityEngine.UI graphics (Graphic, Image, Text, GraphicRaycaster); nothing is drawn.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public enum HorizontalWrapMode { Wrap = 0, Overflow = 1 }
+
+    public enum VerticalWrapMode { Truncate = 0, Overflow = 1 }
+}
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : UIBehaviour
+    {
+        private static Material s_DefaultMaterial;
+
+        [SerializeField] private Material m_Material;
+
+        /// <summary>Stand-in flag: this graphic covers the whole screen (a popup's full-screen background).</summary>
+        public bool stretch;
+
+        [field: SerializeField] public virtual Color color { get; set; } = Color.white;
+        [field: SerializeField] public virtual bool raycastTarget { get; set; } = true;
+
+        /// <summary>The material set, else the shared default UI material.</summary>
+        public virtual Material material
+        {
+            get { return m_Material != null ? m_Material : defaultMaterial; }
+            set { m_Material = value; }
+        }
+
+        public virtual Material defaultMaterial => s_DefaultMaterial ?? (s_DefaultMaterial = new Material { name = "Default UI Material" });
+        public RectTransform rectTransform => transform as RectTransform;
+        public Canvas canvas => GetComponentInParent<Canvas>(true);
+
+        public virtual void SetAllDirty()
+        {
+        }
+
+        public virtual void SetVerticesDirty()
+        {
+        }
+
+        public virtual void SetNativeSize()
+        {
+        }
+
+        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
+        {
+        }
+
+        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+        {
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+        [field: SerializeField] public bool maskable { get; set; } = true;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
+
+        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
+
+        [SerializeField] private float m_FillAmount = 1f;
+
+        [field: SerializeField] public Sprite sprite { get; set; }
+        [field: SerializeField] public Type type { get; set; }
+        [field: SerializeField] public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
+        [field: SerializeField] public bool fillClockwise { get; set; } = true;
+        [field: SerializeField] public int fillOrigin { get; set; }
+        [field: SerializeField] public bool preserveAspect { get; set; }
+
+        /// <summary>Clamped to 0..1.</summary>
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+
+        /// <summary>Sizes the rect to the sprite's pixel size.</summary>
+        public override void SetNativeSize()
+        {
+            if (sprite == null || rectTransform == null) return;
+            rectTransform.anchorMax = rectTransform.anchorMin;
+            rectTransform.sizeDelta = sprite.rect.size;
+        }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] private string m_Text = "";
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+
+        [field: SerializeField] public Font font { get; set; }
+        [field: SerializeField] public int fontSize { get; set; } = 14;
+        [field: SerializeField] public bool supportRichText { get; set; } = true;
+        [field: SerializeField] public HorizontalWrapMode horizontalOverflow { get; set; }
+        [field: SerializeField] public VerticalWrapMode verticalOverflow { get; set; }
+    }
+
+    public class GraphicRaycaster : BaseRaycaster
+    {
+    }
+}

@@ -1,0 +1,203 @@
+// Stand-in for the Unity engine: UnityEngine.UI selectables (Selectable, ColorBlock, Button, Toggle, ToggleGroup).
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [Serializable]
+    public struct ColorBlock
+    {
+        public Color normalColor;
+        public Color highlightedColor;
+        public Color pressedColor;
+        public Color selectedColor;
+        public Color disabledColor;
+        public float colorMultiplier;
+        public float fadeDuration;
+
+        public static ColorBlock defaultColorBlock => new ColorBlock
+        {
+            normalColor = Color.white,
+            highlightedColor = new Color32(245, 245, 245, 255),
+            pressedColor = new Color32(200, 200, 200, 255),
+            selectedColor = new Color32(245, 245, 245, 255),
+            disabledColor = new Color32(200, 200, 200, 128),
+            colorMultiplier = 1f,
+            fadeDuration = 0.1f
+        };
+    }
+
+    /// <summary>Holds the state only: no tint transitions are drawn.</summary>
+    public class Selectable : UIBehaviour
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+
+        [SerializeField] private Graphic m_TargetGraphic;
+
+        [field: SerializeField] public bool interactable { get; set; } = true;
+        [field: SerializeField] public Transition transition { get; set; } = Transition.ColorTint;
+        [field: SerializeField] public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+
+        /// <summary>The graphic set on it, else (as the editor sets it up) the Graphic on the same object.</summary>
+        public Graphic targetGraphic
+        {
+            get
+            {
+                if (m_TargetGraphic == null && gameObject != null) m_TargetGraphic = GetComponent<Graphic>();
+                return m_TargetGraphic;
+            }
+            set { m_TargetGraphic = value; }
+        }
+
+        public Image image
+        {
+            get { return targetGraphic as Image; }
+            set { m_TargetGraphic = value; }
+        }
+
+        /// <summary>Interactable, and no CanvasGroup above forbids it.</summary>
+        public virtual bool IsInteractable()
+        {
+            if (!interactable) return false;
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                var g = t.GetComponent<CanvasGroup>();
+                if (g != null && g.enabled && !g.interactable) return false;
+                if (g != null && g.enabled && g.ignoreParentGroups) break;
+            }
+            return true;
+        }
+    }
+
+    /// <summary>A click invokes onClick when the button is active in the hierarchy and interactable.</summary>
+    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [field: SerializeField] public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left) OnSubmit(eventData);
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) onClick.Invoke();
+        }
+    }
+
+    /// <summary>A click flips isOn; onValueChanged fires only on a change; a group keeps one toggle on.</summary>
+    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        public enum ToggleTransition { None, Fade }
+
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        public ToggleTransition toggleTransition = ToggleTransition.Fade;
+        public Graphic graphic;
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        [SerializeField] private ToggleGroup m_Group;
+        [SerializeField] private bool m_IsOn;
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { SetToggleGroup(value, true); }
+        }
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { Set(value, true); }
+        }
+
+        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+
+        protected override void OnEnable() => SetToggleGroup(m_Group, false);
+
+        protected override void OnDisable() => SetToggleGroup(null, false);
+
+        private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+        {
+            if (m_Group != null) m_Group.m_Toggles.Remove(this);
+            if (setMemberValue) m_Group = newGroup;
+            if (newGroup == null || !IsActive()) return;
+            if (!newGroup.m_Toggles.Contains(this)) newGroup.m_Toggles.Add(this);
+            if (m_IsOn) newGroup.NotifyToggleOn(this);
+        }
+
+        private void Set(bool value, bool sendCallback)
+        {
+            if (m_IsOn == value) return;
+            m_IsOn = value;
+            if (m_Group != null && m_Group.isActiveAndEnabled && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+            {
+                m_IsOn = true;
+                m_Group.NotifyToggleOn(this, sendCallback);
+            }
+            if (sendCallback) onValueChanged.Invoke(m_IsOn);
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left) OnSubmit(eventData);
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) isOn = !isOn;
+        }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> m_Toggles = new List<Toggle>();
+
+        [field: SerializeField] public bool allowSwitchOff { get; set; }
+
+        protected override void Start() => EnsureValidState();
+        protected override void OnEnable() => EnsureValidState();
+
+        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+        {
+            foreach (var t in m_Toggles.ToArray())
+            {
+                if (t == toggle) continue;
+                if (sendCallback) t.isOn = false;
+                else t.SetIsOnWithoutNotify(false);
+            }
+        }
+
+        /// <summary>Unless switching off is allowed, one toggle is on; never more than one.</summary>
+        public void EnsureValidState()
+        {
+            if (!allowSwitchOff && !AnyTogglesOn() && m_Toggles.Count != 0) m_Toggles[0].isOn = true;
+            Toggle first = m_Toggles.Find(t => t.isOn);
+            if (first != null) NotifyToggleOn(first);
+        }
+
+        public bool AnyTogglesOn() => m_Toggles.Exists(t => t.isOn);
+
+        public void SetAllTogglesOff(bool sendCallback = true)
+        {
+            bool old = allowSwitchOff;
+            allowSwitchOff = true;
+            foreach (var t in m_Toggles.ToArray())
+            {
+                if (sendCallback) t.isOn = false;
+                else t.SetIsOnWithoutNotify(false);
+            }
+            allowSwitchOff = old;
+        }
+    }
+}

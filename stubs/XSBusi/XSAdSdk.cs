@@ -1,0 +1,55 @@
+// Stand-in for com.xstone.android.xsbusi.XSAdSdk of the Android business SDK: a plain stand-in of
+// the ad, sign-in and game-account SDK. Every rewarded video counts as watched to the end.
+using Newtonsoft.Json.Linq;
+
+namespace com.xstone.android.xsbusi
+{
+    public static class XSAdSdk
+    {
+        /// <summary>Vouchers (fjAccount) credited for each video watched.</summary>
+        public const int VouchersPerVideo = 1;
+
+        /// <summary>
+        /// json: {"ad_id","ad_type","ad_source"}. Credits the voucher, then replies ad_play on the
+        /// next frame and ad_over on the frame after, each with the request's fields.
+        /// </summary>
+        public static void showAd(string json)
+        {
+            JObject request;
+            try
+            {
+                request = JObject.Parse(json ?? "{}");
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                request = new JObject();
+            }
+            XSReply.Note("showAd", json);
+            int vouchers = XSAccount.Change(a => a.fjAccount += VouchersPerVideo);
+            var play = new JObject
+            {
+                ["ad_id"] = request["ad_id"] ?? "",
+                ["ad_type"] = request["ad_type"] ?? "reward_video",
+                ["ad_source"] = request["ad_source"] ?? "",
+            };
+            var over = (JObject)play.DeepClone();
+            over["fjAccount"] = vouchers.ToString();
+            XSReply.Send(XSReply.Message("ad_play", play), XSReply.Message("ad_over", over));
+        }
+
+        public static void onGameWindowShow(int source, int mode)
+        {
+            XSReply.Note("onGameWindowShow", source, mode);
+        }
+
+        public static void onGameWindowClose(int source, int mode)
+        {
+            XSReply.Note("onGameWindowClose", source, mode);
+        }
+
+        public static void tryFullVideo(int source)
+        {
+            XSReply.Note("tryFullVideo", source);
+        }
+    }
+}
