@@ -166,6 +166,8 @@ public class Guide : UIPanelBase, IPointerClickHandler
 
     public void Guide4()
     {
+        // The treasure step is the last, even when Awake queued the first-launch steps.
+        m_GuideQueue.Clear();
         target = SingletonBase<UIManager>.Instance.GetScript<MainGamePanel>().m_TreasureButton.image;
 
         Execute(SingletonBase<UIManager>.Instance.GetScript<MainGamePanel>().GetComponent<Canvas>());

@@ -93,15 +93,15 @@ public class PlayerData
         public void ReduceGoldenAppleADCount(int count) { m_GoldenAppleADCount = Mathf.Max(0, m_GoldenAppleADCount - count); }
 
         /// <summary>
-        /// 新的一天：每日次数补满（道具多给的次数保留）
+        /// 新的一天：每日次数设为当天的额度
         /// </summary>
         public void ResetDaily(MixedTypeConfig config)
         {
-            m_DailyGiftCount = Mathf.Max(m_DailyGiftCount, config.DailyGiftCount);
-            m_WateringADCount = Mathf.Max(m_WateringADCount, config.WateringADCount);
-            m_GoldenAppleADCount = Mathf.Max(m_GoldenAppleADCount, config.GoldenAppleADCount);
-            m_StealCount = Mathf.Max(m_StealCount, config.StealCount);
-            m_TurntableCount = Mathf.Max(m_TurntableCount, config.TurntableCount);
+            m_DailyGiftCount = config.DailyGiftCount;
+            m_WateringADCount = config.WateringADCount;
+            m_GoldenAppleADCount = config.GoldenAppleADCount;
+            m_StealCount = config.StealCount;
+            m_TurntableCount = config.TurntableCount;
         }
     }
     #endregion
@@ -414,12 +414,12 @@ public class PlayerData
 
     #region 宝箱与护盾
     /// <summary>
-    /// 开神秘宝箱，用掉10次浇水
+    /// 开神秘宝箱，浇水计数重新开始
     /// </summary>
     public void GetTreasureBox()
     {
         if (m_WateringCount >= BoxWateringCount)
-            m_WateringCount -= BoxWateringCount;
+            m_WateringCount = 0;
     }
 
     /// <summary>

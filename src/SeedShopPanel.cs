@@ -87,6 +87,7 @@ public class SeedShopPanel : UIPanelBase
                 SingletonBase<DataManager>.Instance.PlayerData.Plant(2);
                  SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Reduce(1);
                  goldTxt.text = string.Format("金苹果x{0}", SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Count);
+                 ViewUpdate.AllUpdate();
             }
             else
             {
@@ -102,6 +103,7 @@ public class SeedShopPanel : UIPanelBase
                                   SingletonBase<DataManager>.Instance.PlayerData.Plant(2);
                                   SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ReduceGoldenAppleADCount(1);
                              goldTxt.text = string.Format("金苹果x{0}", SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Count);
+                             ViewUpdate.AllUpdate();
                              SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
                             }, () => {
                                 UIManager.UITip.PopTip("视频出错，检查网络");

@@ -282,6 +282,7 @@ public class StealAIPanel : UIPanelBase
                         // m_AIData.
                         EffectPlay(treeState);
                         SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ReduceStealCount();
+                        SingletonBase<RedDotManager>.Instance.NotifyAll(RedDotType.StealWatering);
                         remainStealCount.text = string.Format("<color=#FFFACD>剩余偷取次数:</color><color=#F23C44>{0}</color>", SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.StealCount);
                         return;
                     }

@@ -15,18 +15,23 @@ public sealed class TestGame : IDisposable
 {
     public readonly string DataPath;
 
-    public TestGame(string dataPath = null, int seed = 7)
+    /// <param name="firstLaunch">false: the game was started before, so no tip panel and no guide.</param>
+    public TestGame(bool firstLaunch = false, string dataPath = null, int seed = 7)
     {
         DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "orchard-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
-        Start(seed);
+        Start(seed, firstLaunch);
     }
 
-    private void Start(int seed)
+    private void Start(int seed, bool firstLaunch = true)
     {
         EngineHost.Reset();
         ResetStatics();
+        if (!firstLaunch)
+        {
+            PlayerPrefs.SetInt("FirstLogin", 1);
+        }
         UnityEngine.Random.InitState(seed);
         GameScene.Build();
         EngineHost.Tick();

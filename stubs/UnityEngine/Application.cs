@@ -31,9 +31,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static string version => "1.0";
 
         /// <summary>As the host quits: OnApplicationPause/Focus/Quit on every script.</summary>
         public static void Quit() => EngineHost.Quit();
@@ -44,7 +41,6 @@ namespace UnityEngine
         public static int width => 1080;
         public static int height => 1920;
         public static Rect safeArea => new Rect(0, 0, width, height);
-        public static int sleepTimeout { get; set; }
     }
 
     public enum LogType

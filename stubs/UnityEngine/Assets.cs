@@ -46,23 +46,13 @@ namespace UnityEngine
         {
         }
 
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
         private T Get<T>(string key, T fallback) => m_Values.TryGetValue(key, out var v) && v is T t ? t : fallback;
 
         public void SetFloat(string name, float value) => m_Values[name] = value;
         public float GetFloat(string name) => Get(name, 0f);
-        public void SetInt(string name, int value) => m_Values[name] = value;
-        public int GetInt(string name) => Get(name, 0);
         public void SetVector(string name, Vector4 value) => m_Values[name] = value;
         public Vector4 GetVector(string name) => Get(name, Vector4.zero);
         public void SetColor(string name, Color value) => m_Values[name] = value;
-        public Color GetColor(string name) => Get(name, Color.white);
-        public bool HasProperty(string name) => m_Values.ContainsKey(name);
     }
 
     public sealed class AudioClip : Object

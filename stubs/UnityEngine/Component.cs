@@ -10,17 +10,9 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
 
-        public override string name
-        {
-            get { return m_GameObject != null ? m_GameObject.name : base.name; }
-            set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; }
-        }
+        public override string name { get => m_GameObject != null ? m_GameObject.name : base.name; set => m_GameObject.name = value; }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
+        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
         public bool CompareTag(string t) => m_GameObject.tag == t;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();

@@ -20,8 +20,6 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public float depth;
 
         public static Camera main
         {
@@ -58,9 +56,6 @@ namespace UnityEngine
         public Camera worldCamera;
         public bool overrideSorting;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public float planeDistance = 100f;
-        public float scaleFactor = 1f;
 
         public bool isRootCanvas
         {
@@ -71,20 +66,6 @@ namespace UnityEngine
                     if (t.GetComponent<Canvas>() != null) return false;
                 }
                 return true;
-            }
-        }
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (Transform t = transform.parent; t != null; t = t.parent)
-                {
-                    var c = t.GetComponent<Canvas>();
-                    if (c != null) root = c;
-                }
-                return root;
             }
         }
     }
@@ -103,7 +84,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool mute;
         public bool playOnAwake = true;
 
@@ -125,7 +105,6 @@ namespace UnityEngine
 
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = clip != null;
     }
 
     public sealed class ParticleSystem : Component
@@ -147,7 +126,7 @@ namespace UnityEngine
             return cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
         }
 
-        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        private static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
         {
             float z = rect != null ? rect.position.z : 0f;
             worldPoint = cam == null ? new Vector3(screenPoint.x, screenPoint.y, z)
@@ -160,12 +139,6 @@ namespace UnityEngine
             ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out Vector3 world);
             localPoint = rect != null ? (Vector2)rect.InverseTransformPoint(world) : (Vector2)world;
             return true;
-        }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam = null)
-        {
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 local);
-            return rect.rect.Contains(local);
         }
     }
 }

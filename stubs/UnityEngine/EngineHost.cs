@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the engine's own loop and scene, driven by the player and the tests.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine.EventSystems;
@@ -111,15 +112,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Ticks until that much game time has passed (at least one frame).</summary>
+        /// <summary>Ticks until that much game time (unscaled) has passed, at least one frame.</summary>
         public static void Wait(float seconds)
         {
-            double end = Time.s_Time + seconds - 1e-6;
+            double end = Time.s_Unscaled + seconds - 1e-6;
             do
             {
                 Tick();
             }
-            while (Time.s_Time < end);
+            while (Time.s_Unscaled < end);
         }
 
         /// <summary>Runs the action at the start of the next frame.</summary>
@@ -196,7 +197,6 @@ namespace UnityEngine
             if (handler == null) return null;
             data.pointerPress = handler;
             data.rawPointerPress = hit;
-            data.pointerClick = handler;
             ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerClickHandler);
             return handler;
         }
@@ -220,22 +220,18 @@ namespace UnityEngine
         }
 
         /// <summary>Scene objects in hierarchy order.</summary>
-        internal static IEnumerable<GameObject> SceneObjects(bool includeInactive, bool skipHidden)
+        internal static List<GameObject> SceneObjects(bool includeInactive, bool skipHidden)
         {
-            foreach (var root in s_Roots.ToArray())
-            {
-                foreach (var go in Walk(root, includeInactive, skipHidden)) yield return go;
-            }
+            var list = new List<GameObject>();
+            foreach (var root in s_Roots.ToArray()) Walk(root, includeInactive, skipHidden, list);
+            return list;
         }
 
-        private static IEnumerable<GameObject> Walk(GameObject go, bool includeInactive, bool skipHidden)
+        private static void Walk(GameObject go, bool includeInactive, bool skipHidden, List<GameObject> list)
         {
-            if (go.m_Destroyed || (!includeInactive && !go.m_Active) || (skipHidden && (go.hideFlags & HideFlags.HideInHierarchy) != 0)) yield break;
-            yield return go;
-            foreach (var c in go.transform.m_Children.ToArray())
-            {
-                foreach (var g in Walk(c.gameObject, includeInactive, skipHidden)) yield return g;
-            }
+            if (go.m_Destroyed || (!includeInactive && !go.m_Active) || (skipHidden && (go.hideFlags & HideFlags.HideInHierarchy) != 0)) return;
+            list.Add(go);
+            foreach (var c in go.transform.m_Children.ToArray()) Walk(c.gameObject, includeInactive, skipHidden, list);
         }
 
         private static List<MonoBehaviour> ActiveBehaviours()
@@ -264,7 +260,7 @@ namespace UnityEngine
         internal static void Propagate(GameObject root, bool active)
         {
             var objects = new List<GameObject> { root };
-            foreach (var c in root.transform.m_Children) objects.AddRange(Walk(c.gameObject, false, false));
+            foreach (var c in root.transform.m_Children.ToArray()) Walk(c.gameObject, false, false, objects);
             foreach (var go in objects)
             {
                 foreach (var c in go.m_Components.ToArray())
@@ -315,7 +311,7 @@ namespace UnityEngine
             if (!Object.Alive(obj)) return;
             if (obj is GameObject go)
             {
-                var all = new List<GameObject>(go.transform.Walk());
+                var all = go.transform.Walk();
                 if (callbacks)
                 {
                     foreach (var g in all)
@@ -371,17 +367,14 @@ namespace UnityEngine
 
         // ---- calling scripts' methods by name ----
 
-        private static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 
-        /// <summary>The most-derived instance method of that name (any access level) with argc parameters (0 or 1; the other count if none).</summary>
+        /// <summary>The most-derived instance method of that name (any access level) with argc parameters.</summary>
         internal static MethodInfo FindMethod(Type type, string name, int argc)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + argc;
             lock (s_Methods)
             {
-                if (s_Methods.TryGetValue(key, out var found)) return found;
-                found = Lookup(type, name, argc < 0 ? 0 : argc) ?? Lookup(type, name, argc == 1 ? 0 : 1);
-                s_Methods[key] = found;
+                if (!s_Methods.TryGetValue((type, name, argc), out var found)) s_Methods[(type, name, argc)] = found = Lookup(type, name, argc);
                 return found;
             }
         }
@@ -406,15 +399,16 @@ namespace UnityEngine
             Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { arg });
         }
 
+        /// <summary>Calls a script's method; a returned IEnumerator (as from IEnumerator Start) runs as a coroutine.</summary>
         internal static void Call(object target, MethodInfo m, object[] args)
         {
             try
             {
-                m.Invoke(target, args);
+                if (m.Invoke(target, args) is IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Report(e.InnerException ?? e);
+                Report(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
             }
         }
 

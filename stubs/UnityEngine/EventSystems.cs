@@ -41,10 +41,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        public GameObject firstSelectedGameObject;
-        public bool sendNavigationEvents = true;
-        public int pixelDragThreshold = 10;
-
         public GameObject currentSelectedGameObject { get; private set; }
 
         protected override void OnEnable()
@@ -81,7 +77,7 @@ namespace UnityEngine.EventSystems
             long targetKey = 0;
             int index = 0;
             foreach (var root in EngineHost.s_Roots.ToArray()) Visit(root, 0, ref index, target, ref targetKey, hits);
-            hits.RemoveAll(h => h.Key.gameObject != target && !(h.Key.stretch && h.Value > targetKey && !target.transform.IsChildOf(h.Key.transform)));
+            hits.RemoveAll(h => h.Key.gameObject != target && !(h.Key.stretch && h.Value > targetKey && !target.transform.IsChildOf(h.Key.transform) && OnScreen(h.Key.transform)));
             hits.Sort((a, b) => (a.Key.gameObject == target ? long.MaxValue : -a.Value).CompareTo(b.Key.gameObject == target ? long.MaxValue : -b.Value));
             foreach (var h in hits)
             {
@@ -95,6 +91,15 @@ namespace UnityEngine.EventSystems
                     worldPosition = h.Key.transform.position
                 });
             }
+        }
+
+        /// <summary>A full-screen graphic slid a whole screen away (as a panel tweened aside) covers nothing.</summary>
+        private static bool OnScreen(Transform t)
+        {
+            Transform root = t;
+            while (root.parent != null) root = root.parent;
+            Vector3 offset = t.position - root.position;
+            return Mathf.Abs(offset.x) < Screen.width && Mathf.Abs(offset.y) < Screen.height;
         }
 
         /// <summary>Depth first; the key is the canvas's sortingOrder, then the hierarchy index.</summary>
@@ -129,7 +134,7 @@ namespace UnityEngine.EventSystems
             m_EventSystem = eventSystem;
         }
 
-        public GameObject selectedObject => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
+        public EventSystem eventSystem => m_EventSystem;
     }
 
     public class PointerEventData : BaseEventData
@@ -145,11 +150,8 @@ namespace UnityEngine.EventSystems
 
         public InputButton button { get; set; } = InputButton.Left;
         public Vector2 position { get; set; }
-        public int clickCount { get; set; } = 1;
-        public bool eligibleForClick { get; set; } = true;
         public GameObject pointerPress { get; set; }
         public GameObject rawPointerPress { get; set; }
-        public GameObject pointerClick { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public Camera pressEventCamera => pointerPressRaycast.module?.eventCamera;

@@ -164,7 +164,8 @@ namespace UnityEngine
             foreach (var c in m_Components.ToArray())
             {
                 if (!(c is MonoBehaviour) || c.m_Destroyed) continue;
-                MethodInfo m = EngineHost.FindMethod(c.GetType(), methodName, value == null ? 0 : 1);
+                int argc = value == null ? 0 : 1;
+                MethodInfo m = EngineHost.FindMethod(c.GetType(), methodName, argc) ?? EngineHost.FindMethod(c.GetType(), methodName, 1 - argc);
                 if (m == null) continue;
                 found = true;
                 EngineHost.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });

@@ -76,7 +76,7 @@ namespace UnityEngine
     {
         /// <summary>
         /// Serialized fields are copied, references inside the clone remapped, lists, arrays and
-        /// [Serializable] values copied, UnityEvents fresh; Awake/OnEnable run once it is all in place.
+        /// [Serializable] values copied, UnityEvents with their persistent calls only; Awake/OnEnable run once it is all in place.
         /// </summary>
         internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
         {
@@ -206,6 +206,7 @@ namespace UnityEngine
             {
                 if (type.IsAbstract) return false;
                 result = Activator.CreateInstance(value?.GetType() ?? type, true);
+                if (value != null) CopyFields(value, result, map);
                 return true;
             }
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal))
@@ -263,13 +264,15 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>A type Unity serializes: primitives, strings, enums, object references, List/arrays, [Serializable] types of the game or the engine (not other .NET types such as DateTime or dictionaries).</summary>
         internal static bool Serializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return true;
             if (t.IsArray) return true;
-            return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(IDictionary).IsAssignableFrom(t);
+            bool system = (t.Namespace ?? "").StartsWith("System");
+            return !system && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(IDictionary).IsAssignableFrom(t);
         }
 
         private static object New(Type t)

@@ -68,12 +68,6 @@ namespace UnityEngine
             return new ResourceRequest { m_Load = () => Load(path, type) };
         }
 
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-
         internal static void ClearCache()
         {
             s_Cache.Clear();

@@ -6,7 +6,7 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_Time;
-        private static double s_Unscaled;
+        internal static double s_Unscaled;
         private static float s_Delta;
         private static float s_UnscaledDelta;
 

@@ -19,55 +19,23 @@ namespace UnityEngine
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
 
-        public Vector3 localPosition
-        {
-            get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
-        }
+        public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
-        }
+        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 
-        public Vector3 localScale
-        {
-            get { return m_LocalScale; }
-            set { m_LocalScale = value; }
-        }
+        public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
 
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
-        }
+        public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
-        public Vector3 position
-        {
-            get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
-            set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
-        }
+        public Vector3 position { get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 
-        public Quaternion rotation
-        {
-            get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
-        }
+        public Quaternion rotation { get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; set => m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
-        public Transform parent
-        {
-            get { return m_Parent; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get => m_Parent; set => SetParent(value, true); }
 
         public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => m_Children.Count;
@@ -187,19 +155,16 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p) => m_Parent == null ? ToParent(p) : m_Parent.TransformPoint(ToParent(p));
         public Vector3 InverseTransformPoint(Vector3 p) => FromParent(m_Parent == null ? p : m_Parent.InverseTransformPoint(p));
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
         /// <summary>This object and all its descendants, depth first.</summary>
-        internal IEnumerable<GameObject> Walk()
+        internal List<GameObject> Walk(List<GameObject> list = null)
         {
-            yield return gameObject;
-            foreach (var c in m_Children.ToArray())
-            {
-                foreach (var g in c.Walk()) yield return g;
-            }
+            list = list ?? new List<GameObject>();
+            list.Add(gameObject);
+            foreach (var c in m_Children) c.Walk(list);
+            return list;
         }
     }
 
@@ -222,11 +187,7 @@ namespace UnityEngine
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 
         /// <summary>Kept as the local position's x and y (anchors and pivot at the centre of the parent).</summary>
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(m_LocalPosition.x, m_LocalPosition.y); }
-            set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
-        }
+        public Vector2 anchoredPosition { get => new Vector2(m_LocalPosition.x, m_LocalPosition.y); set => m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
 
         private Vector2 ParentSize
         {

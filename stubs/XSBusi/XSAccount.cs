@@ -141,7 +141,13 @@ namespace com.xstone.android.xsbusi
             }
             if (a == null)
             {
-                return CreateNew();
+                // A new account is written at once, so its starting balance is read only once.
+                a = CreateNew();
+                if (!File.Exists(FilePath))
+                {
+                    a.Save();
+                }
+                return a;
             }
             if (a.tiers == null || a.tiers.Count == 0)
             {

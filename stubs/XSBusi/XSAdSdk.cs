@@ -6,12 +6,9 @@ namespace com.xstone.android.xsbusi
 {
     public static class XSAdSdk
     {
-        /// <summary>Vouchers (fjAccount) credited for each video watched.</summary>
-        public const int VouchersPerVideo = 1;
-
         /// <summary>
-        /// json: {"ad_id","ad_type","ad_source"}. Credits the voucher, then replies ad_play on the
-        /// next frame and ad_over on the frame after, each with the request's fields.
+        /// json: {"ad_id","ad_type","ad_source"}. Replies ad_play on the next frame and ad_over on
+        /// the frame after, each with the request's fields.
         /// </summary>
         public static void showAd(string json)
         {
@@ -25,16 +22,13 @@ namespace com.xstone.android.xsbusi
                 request = new JObject();
             }
             XSReply.Note("showAd", json);
-            int vouchers = XSAccount.Change(a => a.fjAccount += VouchersPerVideo);
             var play = new JObject
             {
                 ["ad_id"] = request["ad_id"] ?? "",
                 ["ad_type"] = request["ad_type"] ?? "reward_video",
                 ["ad_source"] = request["ad_source"] ?? "",
             };
-            var over = (JObject)play.DeepClone();
-            over["fjAccount"] = vouchers.ToString();
-            XSReply.Send(XSReply.Message("ad_play", play), XSReply.Message("ad_over", over));
+            XSReply.Send(XSReply.Message("ad_play", play), XSReply.Message("ad_over", play.DeepClone() as JObject));
         }
 
         public static void onGameWindowShow(int source, int mode)

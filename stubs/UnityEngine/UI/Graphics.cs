@@ -24,35 +24,11 @@ namespace UnityEngine.UI
         [field: SerializeField] public virtual bool raycastTarget { get; set; } = true;
 
         /// <summary>The material set, else the shared default UI material.</summary>
-        public virtual Material material
-        {
-            get { return m_Material != null ? m_Material : defaultMaterial; }
-            set { m_Material = value; }
-        }
+        public virtual Material material { get => m_Material != null ? m_Material : defaultMaterial; set => m_Material = value; }
 
         public virtual Material defaultMaterial => s_DefaultMaterial ?? (s_DefaultMaterial = new Material { name = "Default UI Material" });
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>(true);
-
-        public virtual void SetAllDirty()
-        {
-        }
-
-        public virtual void SetVerticesDirty()
-        {
-        }
-
-        public virtual void SetNativeSize()
-        {
-        }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-        }
-
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -76,14 +52,10 @@ namespace UnityEngine.UI
         [field: SerializeField] public bool preserveAspect { get; set; }
 
         /// <summary>Clamped to 0..1.</summary>
-        public float fillAmount
-        {
-            get { return m_FillAmount; }
-            set { m_FillAmount = Mathf.Clamp01(value); }
-        }
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
 
         /// <summary>Sizes the rect to the sprite's pixel size.</summary>
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             if (sprite == null || rectTransform == null) return;
             rectTransform.anchorMax = rectTransform.anchorMin;
@@ -95,11 +67,7 @@ namespace UnityEngine.UI
     {
         [SerializeField] private string m_Text = "";
 
-        public virtual string text
-        {
-            get { return m_Text; }
-            set { m_Text = value ?? ""; }
-        }
+        public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
 
         [field: SerializeField] public Font font { get; set; }
         [field: SerializeField] public int fontSize { get; set; } = 14;

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Vector3 normal;
-        public Vector4 tangent;
         public Color32 color;
         public Vector4 uv0;
 
@@ -18,7 +17,6 @@ namespace UnityEngine
         {
             position = Vector3.zero,
             normal = Vector3.back,
-            tangent = new Vector4(1, 0, 0, -1),
             color = new Color32(255, 255, 255, 255)
         };
     }
@@ -45,7 +43,6 @@ namespace UnityEngine.UI
         private readonly List<int> m_Indices = new List<int>();
 
         public int currentVertCount => m_Verts.Count;
-        public int currentIndexCount => m_Indices.Count;
 
         public void Clear()
         {

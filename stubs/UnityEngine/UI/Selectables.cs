@@ -51,11 +51,7 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        public Image image
-        {
-            get { return targetGraphic as Image; }
-            set { m_TargetGraphic = value; }
-        }
+        public Image image { get => targetGraphic as Image; set => m_TargetGraphic = value; }
 
         /// <summary>Interactable, and no CanvasGroup above forbids it.</summary>
         public virtual bool IsInteractable()
@@ -109,17 +105,9 @@ namespace UnityEngine.UI
         [SerializeField] private ToggleGroup m_Group;
         [SerializeField] private bool m_IsOn;
 
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set { SetToggleGroup(value, true); }
-        }
+        public ToggleGroup group { get => m_Group; set => SetToggleGroup(value, true); }
 
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { Set(value, true); }
-        }
+        public bool isOn { get => m_IsOn; set => Set(value, true); }
 
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
@@ -187,17 +175,5 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() => m_Toggles.Exists(t => t.isOn);
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (var t in m_Toggles.ToArray())
-            {
-                if (sendCallback) t.isOn = false;
-                else t.SetIsOnWithoutNotify(false);
-            }
-            allowSwitchOff = old;
-        }
     }
 }
