@@ -19,11 +19,7 @@ public class CashTests
     private static void HarvestRedApples(TestGame game)
     {
         game.Keys(KeyCode.P);
-        for (int i = 0; i < 12; i++)
-        {
-            game.Click("Watering/BackGround");
-            game.Wait(1.1f);
-        }
+        game.Water(12);
         game.Click("HavestButton");
         game.Wait(2);
     }

@@ -79,11 +79,7 @@ public class GuideTests
         }
         g.Wait(3);
         g.Keys(KeyCode.P);
-        for (int i = 0; i < 12; i++)
-        {
-            g.Click("Watering/BackGround");
-            g.Wait(1.2f);
-        }
+        g.Water(12);
         g.Click("HavestButton");
         g.Wait(2);
         g.Click("FruitShop");

@@ -13,11 +13,7 @@ public class OrchardTests
 
     private static void Water(TestGame game, int times)
     {
-        for (int i = 0; i < times; i++)
-        {
-            game.Click("Watering/BackGround");
-            game.Wait(1.1f);
-        }
+        game.Water(times);
         game.Wait(0.6f);
     }
 

@@ -15,15 +15,6 @@ public class SystemTests
 
     private static int Count(string text, string part) => text.Split(part).Length - 1;
 
-    private static void Water(TestGame game, int times)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            game.Click("Watering/BackGround");
-            game.Wait(1.2f);
-        }
-    }
-
     private static void ClaimDailyGift(TestGame game)
     {
         game.Click("DailyGift");
@@ -65,9 +56,9 @@ public class SystemTests
         ClaimDailyGift(game);
         Assert.Equal("Steal,BigTurnTable", Dots());
         game.Keys(KeyCode.P);
-        Water(game, 9);
+        game.Water(9);
         Assert.Equal("Steal,BigTurnTable", Dots());
-        Water(game, 3);
+        game.Water(3);
         Assert.Equal("Steal,Box,BigTurnTable", Dots());
         game.Click("HavestButton");
         Assert.Equal("Steal,FruitShop,Box,BigTurnTable", Dots());
@@ -136,10 +127,10 @@ public class SystemTests
         using var game = new TestGame();
         game.Wait(4);
         game.Keys(KeyCode.P);
-        Water(game, 12);
+        game.Water(12);
         game.Click("HavestButton");
         game.Keys(KeyCode.P);
-        Water(game, 3);
+        game.Water(3);
         ClaimDailyGift(game);
         game.Wait(2 * TimeToRefreshManager.AIStealInterval - Time.time + 2);
         Assert.NotEmpty(game.Data.GetTreeDynamicData);

@@ -93,6 +93,16 @@ public sealed class TestGame : IDisposable
 
     public void Wait(float seconds) => EngineHost.Wait(seconds);
 
+    /// <summary>Presses the watering button this many times, each time waiting for the watering to land.</summary>
+    public void Water(int times)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Click("Watering/BackGround");
+            Wait(1.2f);
+        }
+    }
+
     public string Screen()
     {
         EngineHost.Tick();

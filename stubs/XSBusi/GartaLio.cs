@@ -44,11 +44,6 @@ namespace com.xstone.android.xsbusi
             XSReply.Note("onEvent", eventId, jsonData);
         }
 
-        public static void reportLevel(int level)
-        {
-            XSBusiSdk.reportLevel(level);
-        }
-
         public static void startLocalPage(string pageName)
         {
             XSReply.Note("startLocalPage", pageName);
