@@ -66,18 +66,24 @@ namespace NETCore.Encrypt
             return new AESKey { Key = RandomKey(32), IV = RandomKey(16) };
         }
 
-        private static byte[] AesRun(byte[] data, string key, string vector, bool encrypt)
+        /// <summary>ECB when vector is null, else CBC; the key and vector must have the cipher's lengths.</summary>
+        private static byte[] SymmetricRun(SymmetricAlgorithm cipher, int keyLength, int vectorLength, byte[] data, string key, string vector, bool encrypt)
         {
-            using (Aes aes = Aes.Create())
+            using (cipher)
             {
-                aes.Key = KeyBytes(key, 32, "key");
+                cipher.Key = KeyBytes(key, keyLength, "key");
                 if (vector == null)
                 {
-                    return encrypt ? aes.EncryptEcb(data, PaddingMode.PKCS7) : aes.DecryptEcb(data, PaddingMode.PKCS7);
+                    return encrypt ? cipher.EncryptEcb(data, PaddingMode.PKCS7) : cipher.DecryptEcb(data, PaddingMode.PKCS7);
                 }
-                byte[] iv = KeyBytes(vector, 16, "vector");
-                return encrypt ? aes.EncryptCbc(data, iv, PaddingMode.PKCS7) : aes.DecryptCbc(data, iv, PaddingMode.PKCS7);
+                byte[] iv = KeyBytes(vector, vectorLength, "vector");
+                return encrypt ? cipher.EncryptCbc(data, iv, PaddingMode.PKCS7) : cipher.DecryptCbc(data, iv, PaddingMode.PKCS7);
             }
+        }
+
+        private static byte[] AesRun(byte[] data, string key, string vector, bool encrypt)
+        {
+            return SymmetricRun(Aes.Create(), 32, 16, data, key, vector, encrypt);
         }
 
         /// <summary>AES ECB mode.</summary>
@@ -126,16 +132,7 @@ namespace NETCore.Encrypt
 
         private static byte[] DesRun(byte[] data, string key, string vector, bool encrypt)
         {
-            using (TripleDES des = TripleDES.Create())
-            {
-                des.Key = KeyBytes(key, 24, "key");
-                if (vector == null)
-                {
-                    return encrypt ? des.EncryptEcb(data, PaddingMode.PKCS7) : des.DecryptEcb(data, PaddingMode.PKCS7);
-                }
-                byte[] iv = KeyBytes(vector, 8, "vector");
-                return encrypt ? des.EncryptCbc(data, iv, PaddingMode.PKCS7) : des.DecryptCbc(data, iv, PaddingMode.PKCS7);
-            }
+            return SymmetricRun(TripleDES.Create(), 24, 8, data, key, vector, encrypt);
         }
 
         /// <summary>DES ECB mode.</summary>
