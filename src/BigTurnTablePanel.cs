@@ -56,7 +56,7 @@ public class BigTurnTablePanel : UIPanelBase
             if (!m_CanStart)
                 return;
             // With no spins left, the button offers an ad, and the reward callback calls
-            // GetGift(5) and refreshes the count.
+            // GetGift(5) and refreshes the main screen and the count.
             if (SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.TurntableCount <= 0)
             {
                 SingletonBase<UIManager>.Instance.OpenPanel<WelfarePanel>(5);
@@ -67,6 +67,7 @@ public class BigTurnTablePanel : UIPanelBase
                         () =>
                         {
                             SingletonBase<DataManager>.Instance.GetGift(5);
+                            ViewUpdate.AllUpdate();
                             RefreshTurnCount(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.TurntableCount);
                             SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
                         },

@@ -103,6 +103,7 @@ public class GameObjectPool : SingletonBase<GameObjectPool>
             if (parent != null)
             {
                 obj.transform.SetParent(parent);
+                obj.transform.SetAsLastSibling();
             }
             //激活对象
             obj?.SetActive(true);

@@ -144,9 +144,11 @@ public static class Utils
         // Callers that chain on the returned tween must handle null here.
         if (target == null) return null;
         float startValue = 0;
-        // Only the digits in the text count, so "x1,200" starts at 1200 and "3.50" starts at 350.
-        // The start value is captured now, not when the tween begins.
-        startValue = GetInt(target.text);
+        // The start value is the number the text shows without startContent and endContent, so
+        // "x3.50" with startContent "x" starts at 3.5. It is captured now, not when the tween begins.
+        string shown = target.text.StartsWith(startContent) ? target.text.Substring(startContent.Length) : target.text;
+        if (shown.EndsWith(endContent)) shown = shown.Substring(0, shown.Length - endContent.Length);
+        float.TryParse(shown, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out startValue);
         return DOTween.To(() => { return startValue; },
             (x) =>
             {

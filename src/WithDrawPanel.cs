@@ -255,7 +255,7 @@ public class WithDrawPanel : UIPanelBase {
 
   public void RefreshJB(int num) {
     SingletonBase<DataManager>.Instance.PlayerData.SdkMakeRedPacketCoin(num);
-    RefreshTxt();
+    m_RedPacketCoin.text = string.Format("{0}", SingletonBase<DataManager>.Instance.PlayerData.RedPacketCoin);
     ViewUpdate.ReshesCoin();
 
   }

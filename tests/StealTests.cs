@@ -104,6 +104,10 @@ public class StealTests
             Assert.Contains($"Head <{head}>\n            Name \"{entry.TargetName}\"\n            StealSize \"{entry.TargetStealSize}g\"", screen);
         }
 
+        game.Click("DynamicPanel(Clone)/Window/Close");
+        game.Wait(1);
+        game.Click("Notice");
+        game.Wait(1);
         game.Click("Goto");
         game.Wait(1);
         Assert.Equal(news[0].TargetName, game.Text("User/Name"));

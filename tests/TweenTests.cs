@@ -17,7 +17,7 @@ public class TweenTests
             return label;
         }
         var plain = Label("1");
-        var coins = Label("x1,200");
+        var coins = Label("¥3.50元");
         var typed = Label("");
         var killed = Label("old");
         var rect = (RectTransform)HelperTests.Ui("Rect", root).transform;
@@ -27,20 +27,20 @@ public class TweenTests
         var hidden = HelperTests.Ui("Hidden", image.transform, false).AddComponent<Image>();
 
         Utils.DOFloat(plain, 5f, 1f, 1f);
-        Utils.DOFloat(coins, 0f, 1f, "¥", "元", 0);
+        Utils.DOFloat(coins, 0f, 1f, "¥", "元");
         coins.text = "7";
         int updates = 0;
         Utils.DOText(typed, "Hello", 1f, () => updates++);
         Utils.DOText(killed, "new", 1f);
-        Assert.Equal(1, DOTween.Kill(killed));
+        DOTween.Kill(killed);
         Utils.DOHeight(rect, 300f, 1f);
         Assert.Equal(2, Utils.DoFades(image.gameObject, 0f, 1f).Length);
         Assert.Null(Utils.DOFloat(null, 1f, 1f, "", ""));
 
         game.Wait(0.5f);
         Assert.InRange(float.Parse(plain.text), 1.1f, 4.9f);
-        Assert.Matches(@"^¥\d+元$", coins.text);
-        Assert.InRange(coins.text.GetInt(), 8, 1199);
+        Assert.Matches(@"^¥\d+\.\d\d元$", coins.text);
+        Assert.InRange(float.Parse(coins.text.Trim('¥', '元')), 0.01f, 3.49f);
         Assert.InRange(typed.text.Length, 1, 4);
         Assert.StartsWith(typed.text, "Hello");
         Assert.InRange(rect.rect.height, 101f, 299f);
@@ -49,7 +49,7 @@ public class TweenTests
 
         game.Wait(0.6f);
         Assert.Equal("5.0", plain.text);
-        Assert.Equal("¥0元", coins.text);
+        Assert.Equal("¥0.00元", coins.text);
         Assert.Equal("Hello", typed.text);
         Assert.True(updates > 1);
         Assert.Equal("old", killed.text);

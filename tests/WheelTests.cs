@@ -68,6 +68,8 @@ public class WheelTests
     {
         using var g = OpenWheel();
         Counts(g).ReduceTurntableCount(9);
+        ViewUpdate.AllUpdate();
+        Assert.Null(EngineHost.Find("BigTurnTable/RedDot"));
         g.Click("Window/Start");
         Assert.Equal("观看广告免费获得2次机会！", g.Text("WelfarePanel(Clone)/Content"));
         g.Click("No");
@@ -79,6 +81,10 @@ public class WheelTests
         Assert.Equal("剩余次数：2", g.Text("HaveCount"));
         Assert.Equal("转盘次数x2", g.Text("GetGoodsPanel(Clone)/Text1"));
         Assert.DoesNotContain("WelfarePanel", g.Screen());
+        g.Click("Confirm");
+        g.Click("BigTurnTablePanel(Clone)/Window/Close");
+        g.Wait(0.5f);
+        g.Find("BigTurnTable/RedDot");
     }
 
     [Fact]

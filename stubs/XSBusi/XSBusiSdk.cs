@@ -134,7 +134,7 @@ namespace com.xstone.android.xsbusi
         /// <summary>
         /// Withdraws tier id. Replies withdraw {code, msg, refresh}; on success (code 0) the beans
         /// and vouchers of the tier are taken, one attempt used, a record added under review, and
-        /// beans_add_sync {addAmount, userAmount} follows on a later frame.
+        /// beans_add_sync {addAmount, userAmount} comes one frame before the withdraw reply.
         /// </summary>
         public static void withdraw(int id)
         {
@@ -191,7 +191,7 @@ namespace com.xstone.android.xsbusi
                     info = "提现申请已提交，预计1-3个工作日到账",
                 });
                 var sync = new JObject { ["addAmount"] = -t.redBeans, ["userAmount"] = a.beans };
-                return new[] { result, XSReply.Message("beans_add_sync", sync) };
+                return new[] { XSReply.Message("beans_add_sync", sync), result };
             });
             XSReply.Send(replies);
         }
