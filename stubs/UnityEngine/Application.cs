@@ -4,16 +4,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
-    }
-
     public static class Application
     {
         /// <summary>The folder named by PERSISTENT_DATA_PATH (read at each access), else LocalApplicationData/orchard; created when missing.</summary>
@@ -30,7 +20,6 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        public static RuntimePlatform platform => RuntimePlatform.Android;
 
         /// <summary>As the host quits: OnApplicationPause/Focus/Quit on every script.</summary>
         public static void Quit() => EngineHost.Quit();
@@ -74,15 +63,8 @@ namespace UnityEngine
         public static ILogger unityLogger { get; } = new Logger();
 
         public static void Log(object message) => unityLogger.Log(LogType.Log, message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => unityLogger.Log(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => unityLogger.Log(LogType.Error, message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception exception) => unityLogger.Log(LogType.Exception, exception);
     }
 
     public class UnityException : Exception

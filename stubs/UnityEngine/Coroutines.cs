@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: coroutines and yield instructions (Coroutine, WaitForSeconds, AsyncOperation, ...).
+// Stand-in for the Unity engine: coroutines and yield instructions (Coroutine, WaitForSeconds, ResourceRequest).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,10 +31,9 @@ namespace UnityEngine
         }
 
         /// <summary>Whether what it waits for is over (checked once per frame after Update).</summary>
-        internal bool Ready(bool endOfFrame)
+        internal bool Ready()
         {
-            if (m_Wait is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame || Time.frameCount <= m_Frame) return false;
+            if (Time.frameCount <= m_Frame) return false;
             switch (m_Wait)
             {
                 case WaitForSeconds _:
@@ -43,8 +42,6 @@ namespace UnityEngine
                     return c.m_Done;
                 case AsyncOperation op:
                     return op.isDone;
-                case CustomYieldInstruction cy:
-                    return !cy.keepWaiting;
                 default:
                     return true;
             }
@@ -110,57 +107,14 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => !m_Predicate();
-    }
-
     /// <summary>An operation that is done on the next frame.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        private Action<AsyncOperation> m_Completed;
-
         public bool isDone { get; private set; }
-        public float progress => isDone ? 1f : 0f;
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone) value(this);
-                else m_Completed += value;
-            }
-            remove { m_Completed -= value; }
-        }
 
         internal AsyncOperation()
         {
-            EngineHost.Post(() =>
-            {
-                isDone = true;
-                m_Completed?.Invoke(this);
-            });
+            EngineHost.Post(() => isDone = true);
         }
     }
 

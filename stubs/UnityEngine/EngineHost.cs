@@ -28,15 +28,6 @@ namespace UnityEngine
         /// <summary>The scene's root objects, hidden ones too.</summary>
         public static IEnumerable<GameObject> Roots => s_Roots.ToArray();
 
-        public static bool IsHidden(GameObject go)
-        {
-            for (Transform t = go.transform; t != null; t = t.m_Parent)
-            {
-                if ((t.gameObject.hideFlags & HideFlags.HideInHierarchy) != 0) return true;
-            }
-            return false;
-        }
-
         /// <summary>Empties the scene at once (no callbacks) and resets the engine's static state.</summary>
         public static void Reset()
         {
@@ -84,18 +75,17 @@ namespace UnityEngine
             {
                 if (mb.m_Started && mb.isActiveAndEnabled) CallByName(mb, "Update");
             }
-            RunCoroutines(false);
+            RunCoroutines();
             foreach (var mb in behaviours)
             {
                 if (mb.m_Started && mb.isActiveAndEnabled) CallByName(mb, "LateUpdate");
             }
-            RunCoroutines(true);
             for (int i = 0; i < s_DestroyQueue.Count; i++)
             {
                 var item = s_DestroyQueue[i];
                 if (item.Value > Time.s_Time + 1e-6) continue;
                 s_DestroyQueue.RemoveAt(i--);
-                DestroyNow(item.Key, true);
+                DestroyNow(item.Key);
             }
         }
 
@@ -112,15 +102,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Ticks until that much game time (unscaled) has passed, at least one frame.</summary>
+        /// <summary>Ticks until that much game time has passed, at least one frame.</summary>
         public static void Wait(float seconds)
         {
-            double end = Time.s_Unscaled + seconds - 1e-6;
+            double end = Time.s_Time + seconds - 1e-6;
             do
             {
                 Tick();
             }
-            while (Time.s_Unscaled < end);
+            while (Time.s_Time < end);
         }
 
         /// <summary>Runs the action at the start of the next frame.</summary>
@@ -188,15 +178,11 @@ namespace UnityEngine
             RunStarts();
             if (target == null || !target.activeInHierarchy) return null;
             var data = new PointerEventData(EventSystem.current) { m_Target = target };
-            data.position = RectTransformUtility.WorldToScreenPoint(null, target.transform.position);
             var hits = new List<RaycastResult>();
             Raycaster.RaycastAt(target, hits);
             GameObject hit = hits.Count > 0 ? hits[0].gameObject : target;
-            if (hits.Count > 0) data.pointerCurrentRaycast = data.pointerPressRaycast = hits[0];
             GameObject handler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit);
             if (handler == null) return null;
-            data.pointerPress = handler;
-            data.rawPointerPress = hit;
             ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerClickHandler);
             return handler;
         }
@@ -247,11 +233,11 @@ namespace UnityEngine
             return list;
         }
 
-        private static void RunCoroutines(bool endOfFrame)
+        private static void RunCoroutines()
         {
             foreach (var co in s_Coroutines.ToArray())
             {
-                if (!co.m_Done && co.Ready(endOfFrame)) co.Step();
+                if (!co.m_Done && co.Ready()) co.Step();
             }
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
@@ -306,27 +292,24 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys now: OnDisable then OnDestroy (for ones that woke), children too, removed from the parent.</summary>
-        internal static void DestroyNow(Object obj, bool callbacks)
+        internal static void DestroyNow(Object obj)
         {
             if (!Object.Alive(obj)) return;
             if (obj is GameObject go)
             {
                 var all = go.transform.Walk();
-                if (callbacks)
+                foreach (var g in all)
                 {
-                    foreach (var g in all)
+                    foreach (var c in g.m_Components.ToArray())
                     {
-                        foreach (var c in g.m_Components.ToArray())
-                        {
-                            if (c is MonoBehaviour mb) Deactivate(mb, true);
-                        }
+                        if (c is MonoBehaviour mb) Deactivate(mb, true);
                     }
-                    foreach (var g in all)
+                }
+                foreach (var g in all)
+                {
+                    foreach (var c in g.m_Components.ToArray())
                     {
-                        foreach (var c in g.m_Components.ToArray())
-                        {
-                            if (c is MonoBehaviour mb && mb.m_Awoken && !mb.m_Destroyed) CallByName(mb, "OnDestroy");
-                        }
+                        if (c is MonoBehaviour mb && mb.m_Awoken && !mb.m_Destroyed) CallByName(mb, "OnDestroy");
                     }
                 }
                 Transform t = go.transform;

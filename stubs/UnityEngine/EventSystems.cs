@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.EventSystems (EventSystem, pointer data, raycasts by draw order, ExecuteEvents, handler interfaces).
+// Stand-in for the Unity engine: UnityEngine.EventSystems (EventSystem, pointer data, raycasts by draw order, ExecuteEvents, the click handler).
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -7,10 +7,6 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake()
-        {
-        }
-
         protected virtual void OnEnable()
         {
         }
@@ -23,25 +19,12 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        protected virtual void OnDestroy()
-        {
-        }
-
         public virtual bool IsActive() => isActiveAndEnabled;
-
-        public bool IsDestroyed() => m_Destroyed;
-    }
-
-    public abstract class BaseRaycaster : UIBehaviour
-    {
-        public virtual Camera eventCamera => GetComponent<Canvas>()?.worldCamera;
     }
 
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; set; }
-
-        public GameObject currentSelectedGameObject { get; private set; }
 
         protected override void OnEnable()
         {
@@ -52,9 +35,6 @@ namespace UnityEngine.EventSystems
         {
             if (current == this) current = null;
         }
-
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-        public bool IsPointerOverGameObject() => false;
 
         /// <summary>The raycast targets at the object the host clicked, top first (none for other events).</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
@@ -81,15 +61,7 @@ namespace UnityEngine.EventSystems
             hits.Sort((a, b) => (a.Key.gameObject == target ? long.MaxValue : -a.Value).CompareTo(b.Key.gameObject == target ? long.MaxValue : -b.Value));
             foreach (var h in hits)
             {
-                results.Add(new RaycastResult
-                {
-                    gameObject = h.Key.gameObject,
-                    module = h.Key.GetComponentInParent<BaseRaycaster>(),
-                    index = results.Count,
-                    sortingOrder = (int)(h.Value >> 32),
-                    screenPosition = RectTransformUtility.WorldToScreenPoint(null, target.transform.position),
-                    worldPosition = h.Key.transform.position
-                });
+                results.Add(new RaycastResult { gameObject = h.Key.gameObject });
             }
         }
 
@@ -111,21 +83,12 @@ namespace UnityEngine.EventSystems
             long key = ((long)order << 32) + index++;
             if (go == target) targetKey = key;
             var g = go.GetComponent<Graphic>();
-            if (g != null && g.isActiveAndEnabled && g.raycastTarget) hits.Add(new KeyValuePair<Graphic, long>(g, key));
+            if (g != null && g.isActiveAndEnabled) hits.Add(new KeyValuePair<Graphic, long>(g, key));
             foreach (var c in go.transform.m_Children.ToArray()) Visit(c.gameObject, order, ref index, target, ref targetKey, hits);
         }
     }
 
-    public abstract class AbstractEventData
-    {
-        protected bool m_Used;
-
-        public virtual bool used => m_Used;
-        public virtual void Use() => m_Used = true;
-        public virtual void Reset() => m_Used = false;
-    }
-
-    public class BaseEventData : AbstractEventData
+    public class BaseEventData
     {
         private readonly EventSystem m_EventSystem;
 
@@ -149,27 +112,11 @@ namespace UnityEngine.EventSystems
         }
 
         public InputButton button { get; set; } = InputButton.Left;
-        public Vector2 position { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
-        public Camera pressEventCamera => pointerPressRaycast.module?.eventCamera;
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public BaseRaycaster module;
-        public float distance;
-        public float index;
-        public int sortingOrder;
-        public Vector3 worldPosition;
-        public Vector2 screenPosition;
-
-        public bool isValid => module != null && gameObject != null;
-
-        public override string ToString() => gameObject != null ? "Name: " + gameObject.name : "Name: (none)";
     }
 
     public interface IEventSystemHandler
@@ -177,9 +124,6 @@ namespace UnityEngine.EventSystems
     }
 
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
     public static class ExecuteEvents
     {
@@ -191,9 +135,6 @@ namespace UnityEngine.EventSystems
         }
 
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
 
         private static List<T> Handlers<T>(GameObject go)
         {
@@ -222,14 +163,6 @@ namespace UnityEngine.EventSystems
                 }
             }
             return handlers.Count > 0;
-        }
-
-        /// <summary>Executes on the first object, from root up its parents, that handles the event; returns it.</summary>
-        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-        {
-            GameObject handler = GetEventHandler<T>(root);
-            if (handler != null) Execute(handler, eventData, callbackFunction);
-            return handler;
         }
 
         public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => Handlers<T>(go).Count > 0;

@@ -6,9 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     /// <summary>Listeners added at run time; Invoke calls those present when it starts.</summary>
     [Serializable]
@@ -34,14 +31,7 @@ namespace UnityEngine.Events
             if (d != null) m_Listeners.Add(d);
         }
 
-        internal void Remove(Delegate d) => m_Listeners.RemoveAll(x => x.Equals(d));
-
         internal Delegate[] Snapshot() => m_Listeners.ToArray();
-
-        public void RemoveAllListeners() => m_Listeners.Clear();
-
-        /// <summary>Stand-in extra: how many run-time listeners there are.</summary>
-        public int listenerCount => m_Listeners.Count;
     }
 
     [Serializable]
@@ -55,7 +45,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
 
         public void Invoke()
         {
@@ -68,36 +57,11 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
 
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new[] { typeof(T0) }, new object[] { arg0 });
             foreach (UnityAction<T0> a in Snapshot()) a(arg0);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (UnityAction<T0, T1> a in Snapshot()) a(arg0, arg1);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            foreach (UnityAction<T0, T1, T2> a in Snapshot()) a(arg0, arg1, arg2);
         }
     }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool m_OnEnableCalled;
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-        public static void print(object message) => Debug.Log(message);
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
@@ -27,19 +25,6 @@ namespace UnityEngine
             EngineHost.s_Coroutines.Add(co);
             co.Step();
             return co;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            routine?.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in m_Coroutines.ToArray())
-            {
-                if (co.m_Stack.Count > 0 && co.m_Stack.ToArray()[co.m_Stack.Count - 1] == routine) co.Stop();
-            }
         }
 
         public void StopAllCoroutines()

@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() => m_InstanceId;
-
         internal static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.m_Destroyed;
 
         public static implicit operator bool(Object o) => Alive(o);
@@ -59,11 +57,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f)
         {
             if (Alive(obj)) EngineHost.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
-        {
-            if (Alive(obj)) EngineHost.DestroyNow(obj, true);
         }
 
         public static void DontDestroyOnLoad(Object target)

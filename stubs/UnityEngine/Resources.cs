@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         /// <summary>
         /// GameObject: the view file Resources/&lt;path&gt;.json built once as a prefab asset; TextAsset:
@@ -59,8 +58,6 @@ namespace UnityEngine
         }
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
 
         /// <summary>Done on the next frame.</summary>
         public static ResourceRequest LoadAsync(string path, Type type)

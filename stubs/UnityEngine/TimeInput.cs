@@ -6,35 +6,24 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_Time;
-        internal static double s_Unscaled;
         private static float s_Delta;
-        private static float s_UnscaledDelta;
 
         public static float time => (float)s_Time;
-        public static float unscaledTime => (float)s_Unscaled;
-        public static float realtimeSinceStartup => (float)s_Unscaled;
         public static float deltaTime => s_Delta;
-        public static float unscaledDeltaTime => s_UnscaledDelta;
-        public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static void Advance()
         {
             int rate = Application.targetFrameRate;
-            s_UnscaledDelta = 1f / (rate > 0 ? rate : 30);
-            s_Delta = s_UnscaledDelta * timeScale;
+            s_Delta = 1f / (rate > 0 ? rate : 30);
             s_Time += s_Delta;
-            s_Unscaled += s_UnscaledDelta;
             frameCount++;
         }
 
         internal static void Reset()
         {
             s_Time = 0;
-            s_Unscaled = 0;
             s_Delta = 0;
-            s_UnscaledDelta = 0;
-            timeScale = 1f;
             frameCount = 0;
         }
     }
@@ -43,7 +32,6 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> s_Next = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 
         internal static void Press(KeyCode[] keys)
         {
@@ -52,11 +40,6 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            s_Up.Clear();
-            foreach (var k in s_Down)
-            {
-                if (!s_Next.Contains(k)) s_Up.Add(k);
-            }
             s_Down.Clear();
             s_Down.UnionWith(s_Next);
             s_Next.Clear();
@@ -66,19 +49,10 @@ namespace UnityEngine
         {
             s_Next.Clear();
             s_Down.Clear();
-            s_Up.Clear();
         }
 
         public static bool GetKey(KeyCode key) => s_Down.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
-        public static bool anyKey => s_Down.Count > 0;
-        public static bool anyKeyDown => s_Down.Count > 0;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
     }
 
     public enum KeyCode

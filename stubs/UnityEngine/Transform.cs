@@ -1,17 +1,10 @@
 // Stand-in for the Unity engine: Transform and RectTransform (hierarchy, TRS composition, UI rect).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 m_LocalPosition;
         internal Quaternion m_LocalRotation = Quaternion.identity;
@@ -27,11 +20,9 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
-        public Vector3 position { get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+        public Vector3 position { get => m_Parent == null ? m_LocalPosition : m_Parent.LocalToWorld(m_LocalPosition); set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 
         public Quaternion rotation { get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; set => m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
-
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
@@ -117,31 +108,21 @@ namespace UnityEngine
 
         public int GetSiblingIndex() => m_Parent != null ? m_Parent.m_Children.IndexOf(this) : EngineHost.s_Roots.IndexOf(gameObject);
 
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (m_Parent == null)
             {
-                var roots = EngineHost.s_Roots;
-                if (!roots.Remove(gameObject)) return;
-                roots.Insert(Math.Max(0, Math.Min(index, roots.Count)), gameObject);
+                if (EngineHost.s_Roots.Remove(gameObject)) EngineHost.s_Roots.Add(gameObject);
                 return;
             }
-            var s = m_Parent.m_Children;
-            s.Remove(this);
-            s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
+            m_Parent.m_Children.Remove(this);
+            m_Parent.m_Children.Add(this);
         }
 
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        /// <summary>About the object's own axes.</summary>
+        public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         private Vector3 ToParent(Vector3 p) => m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
 
@@ -153,10 +134,8 @@ namespace UnityEngine
             return new Vector3(Div(q.x, m_LocalScale.x), Div(q.y, m_LocalScale.y), Div(q.z, m_LocalScale.z));
         }
 
-        public Vector3 TransformPoint(Vector3 p) => m_Parent == null ? ToParent(p) : m_Parent.TransformPoint(ToParent(p));
+        internal Vector3 LocalToWorld(Vector3 p) => m_Parent == null ? ToParent(p) : m_Parent.LocalToWorld(ToParent(p));
         public Vector3 InverseTransformPoint(Vector3 p) => FromParent(m_Parent == null ? p : m_Parent.InverseTransformPoint(p));
-
-        public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
         /// <summary>This object and all its descendants, depth first.</summary>
         internal List<GameObject> Walk(List<GameObject> list = null)
@@ -181,9 +160,6 @@ namespace UnityEngine
         internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
         internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 
         /// <summary>Kept as the local position's x and y (anchors and pivot at the centre of the parent).</summary>
@@ -225,19 +201,13 @@ namespace UnityEngine
             else m_SizeDelta.y = size - ps.y * (m_AnchorMax.y - m_AnchorMin.y);
         }
 
-        public void GetLocalCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0);
-            fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0);
-            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0);
-            fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0);
-        }
-
         public void GetWorldCorners(Vector3[] fourCornersArray)
         {
-            GetLocalCorners(fourCornersArray);
-            for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
+            Rect r = rect;
+            fourCornersArray[0] = LocalToWorld(new Vector3(r.xMin, r.yMin, 0));
+            fourCornersArray[1] = LocalToWorld(new Vector3(r.xMin, r.yMax, 0));
+            fourCornersArray[2] = LocalToWorld(new Vector3(r.xMax, r.yMax, 0));
+            fourCornersArray[3] = LocalToWorld(new Vector3(r.xMax, r.yMin, 0));
         }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine.UI
         public bool stretch;
 
         [field: SerializeField] public virtual Color color { get; set; } = Color.white;
-        [field: SerializeField] public virtual bool raycastTarget { get; set; } = true;
 
         /// <summary>The material set, else the shared default UI material.</summary>
         public virtual Material material { get => m_Material != null ? m_Material : defaultMaterial; set => m_Material = value; }
@@ -31,25 +30,11 @@ namespace UnityEngine.UI
         public Canvas canvas => GetComponentInParent<Canvas>(true);
     }
 
-    public abstract class MaskableGraphic : Graphic
+    public class Image : Graphic
     {
-        [field: SerializeField] public bool maskable { get; set; } = true;
-    }
-
-    public class Image : MaskableGraphic
-    {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-
-        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
-
         [SerializeField] private float m_FillAmount = 1f;
 
         [field: SerializeField] public Sprite sprite { get; set; }
-        [field: SerializeField] public Type type { get; set; }
-        [field: SerializeField] public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-        [field: SerializeField] public bool fillClockwise { get; set; } = true;
-        [field: SerializeField] public int fillOrigin { get; set; }
-        [field: SerializeField] public bool preserveAspect { get; set; }
 
         /// <summary>Clamped to 0..1.</summary>
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
@@ -58,25 +43,22 @@ namespace UnityEngine.UI
         public void SetNativeSize()
         {
             if (sprite == null || rectTransform == null) return;
-            rectTransform.anchorMax = rectTransform.anchorMin;
+            rectTransform.m_AnchorMax = rectTransform.m_AnchorMin;
             rectTransform.sizeDelta = sprite.rect.size;
         }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] private string m_Text = "";
 
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
 
-        [field: SerializeField] public Font font { get; set; }
-        [field: SerializeField] public int fontSize { get; set; } = 14;
-        [field: SerializeField] public bool supportRichText { get; set; } = true;
         [field: SerializeField] public HorizontalWrapMode horizontalOverflow { get; set; }
         [field: SerializeField] public VerticalWrapMode verticalOverflow { get; set; }
     }
 
-    public class GraphicRaycaster : BaseRaycaster
+    public class GraphicRaycaster : UIBehaviour
     {
     }
 }

@@ -9,16 +9,7 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
         public Color32 color;
-        public Vector4 uv0;
-
-        public static UIVertex simpleVert = new UIVertex
-        {
-            position = Vector3.zero,
-            normal = Vector3.back,
-            color = new Color32(255, 255, 255, 255)
-        };
     }
 }
 
@@ -42,26 +33,13 @@ namespace UnityEngine.UI
         private readonly List<UIVertex> m_Verts = new List<UIVertex>();
         private readonly List<int> m_Indices = new List<int>();
 
-        public int currentVertCount => m_Verts.Count;
-
         public void Clear()
         {
             m_Verts.Clear();
             m_Indices.Clear();
         }
 
-        public void PopulateUIVertex(ref UIVertex vertex, int i) => vertex = m_Verts[i];
-        public void SetUIVertex(UIVertex vertex, int i) => m_Verts[i] = vertex;
-        public void AddVert(UIVertex v) => m_Verts.Add(v);
-
-        public void AddVert(Vector3 position, Color32 color, Vector4 uv0)
-        {
-            var v = UIVertex.simpleVert;
-            v.position = position;
-            v.color = color;
-            v.uv0 = uv0;
-            m_Verts.Add(v);
-        }
+        public void AddVert(Vector3 position, Color32 color, Vector4 uv0) => m_Verts.Add(new UIVertex { position = position, color = color });
 
         public void AddTriangle(int idx0, int idx1, int idx2)
         {

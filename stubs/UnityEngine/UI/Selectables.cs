@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.UI selectables (Selectable, ColorBlock, Button, Toggle, ToggleGroup).
+// Stand-in for the Unity engine: UnityEngine.UI selectables (Selectable, ColorBlock, Button, Toggle, ToggleGroup); no tints are drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -9,66 +9,23 @@ namespace UnityEngine.UI
     [Serializable]
     public struct ColorBlock
     {
-        public Color normalColor;
-        public Color highlightedColor;
-        public Color pressedColor;
-        public Color selectedColor;
         public Color disabledColor;
-        public float colorMultiplier;
-        public float fadeDuration;
-
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white,
-            highlightedColor = new Color32(245, 245, 245, 255),
-            pressedColor = new Color32(200, 200, 200, 255),
-            selectedColor = new Color32(245, 245, 245, 255),
-            disabledColor = new Color32(200, 200, 200, 128),
-            colorMultiplier = 1f,
-            fadeDuration = 0.1f
-        };
     }
 
     /// <summary>Holds the state only: no tint transitions are drawn.</summary>
     public class Selectable : UIBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
-
-        [SerializeField] private Graphic m_TargetGraphic;
-
         [field: SerializeField] public bool interactable { get; set; } = true;
-        [field: SerializeField] public Transition transition { get; set; } = Transition.ColorTint;
-        [field: SerializeField] public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+        [field: SerializeField] public ColorBlock colors { get; set; } = new ColorBlock { disabledColor = new Color32(200, 200, 200, 128) };
 
-        /// <summary>The graphic set on it, else (as the editor sets it up) the Graphic on the same object.</summary>
-        public Graphic targetGraphic
-        {
-            get
-            {
-                if (m_TargetGraphic == null && gameObject != null) m_TargetGraphic = GetComponent<Graphic>();
-                return m_TargetGraphic;
-            }
-            set { m_TargetGraphic = value; }
-        }
+        /// <summary>As the editor sets it up: the Image on the same object.</summary>
+        public Image image => GetComponent<Image>();
 
-        public Image image { get => targetGraphic as Image; set => m_TargetGraphic = value; }
-
-        /// <summary>Interactable, and no CanvasGroup above forbids it.</summary>
-        public virtual bool IsInteractable()
-        {
-            if (!interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                var g = t.GetComponent<CanvasGroup>();
-                if (g != null && g.enabled && !g.interactable) return false;
-                if (g != null && g.enabled && g.ignoreParentGroups) break;
-            }
-            return true;
-        }
+        public virtual bool IsInteractable() => interactable;
     }
 
     /// <summary>A click invokes onClick when the button is active in the hierarchy and interactable.</summary>
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -89,36 +46,29 @@ namespace UnityEngine.UI
     }
 
     /// <summary>A click flips isOn; onValueChanged fires only on a change; a group keeps one toggle on.</summary>
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable, IPointerClickHandler
     {
-        public enum ToggleTransition { None, Fade }
-
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }
 
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
-        public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        [SerializeField] private ToggleGroup m_Group;
+        [SerializeField] private ToggleGroup m_Group = null;
         [SerializeField] private bool m_IsOn;
-
-        public ToggleGroup group { get => m_Group; set => SetToggleGroup(value, true); }
 
         public bool isOn { get => m_IsOn; set => Set(value, true); }
 
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
-        protected override void OnEnable() => SetToggleGroup(m_Group, false);
+        protected override void OnEnable() => SetToggleGroup(m_Group);
 
-        protected override void OnDisable() => SetToggleGroup(null, false);
+        protected override void OnDisable() => SetToggleGroup(null);
 
-        private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+        private void SetToggleGroup(ToggleGroup newGroup)
         {
             if (m_Group != null) m_Group.m_Toggles.Remove(this);
-            if (setMemberValue) m_Group = newGroup;
             if (newGroup == null || !IsActive()) return;
             if (!newGroup.m_Toggles.Contains(this)) newGroup.m_Toggles.Add(this);
             if (m_IsOn) newGroup.NotifyToggleOn(this);
