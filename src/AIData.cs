@@ -64,15 +64,6 @@ public class AIData
     }
 
     /// <summary>
-    /// 存档数据是否完整
-    /// </summary>
-    public bool IsValid()
-    {
-        return m_WaterDrops != null && m_StartDrops != null && m_InteractionData != null
-            && m_WaterDrops.Count == PlayerData.WaterDropSlotCount && m_StartDrops.Count == m_WaterDrops.Count;
-    }
-
-    /// <summary>
     /// 水滴是否已被偷过
     /// </summary>
     public bool IsWaterBeSteal(int index)

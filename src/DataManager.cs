@@ -17,7 +17,7 @@ public class DataManager : SingletonBase<DataManager>
     [Serializable]
     private class ConfigTable<T>
     {
-        public List<T> rows;
+        public List<T> rows = new List<T>();
     }
 
     // 配置类型 -> Dictionary<int, 配置>
@@ -135,7 +135,7 @@ public class DataManager : SingletonBase<DataManager>
         bool valid = list.Count == configs.Count;
         for (int i = 0; valid && i < list.Count; i++)
         {
-            valid = list[i] != null && list[i].IsValid() && configs.ContainsKey(list[i].Id);
+            valid = list[i] != null && configs.ContainsKey(list[i].Id);
         }
         if (!valid)
         {

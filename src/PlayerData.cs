@@ -116,8 +116,6 @@ public class PlayerData
     public const int WaterDropSlotCount = 4;
     // 开启神秘宝箱需要的浇水次数
     private const int BoxWateringCount = 10;
-    // 动态最多保存条数
-    private const int MaxDynamicCount = 30;
 
     private const string TreeSwitchEvent = "Event_TreeSwitchState";
     private const string WaterDropEvent = "Event_RefreshWaterDrop";
@@ -311,9 +309,6 @@ public class PlayerData
     /// </summary>
     public void SellFruit(int id, int count)
     {
-        count = Mathf.Min(count, GetFruitCount(id));
-        if (count <= 0)
-            return;
         TSingleton<GartaLioCallback>.Instance.sellFruit(id, count);
         GetFruit(id).Reduce(count);
         AddRedPacketCoin(GetSellPrice(id) * count);
@@ -461,8 +456,6 @@ public class PlayerData
             TargetStealSize = stealSize,
         };
         m_TreeDynamics.Insert(0, data);
-        if (m_TreeDynamics.Count > MaxDynamicCount)
-            m_TreeDynamics.RemoveAt(m_TreeDynamics.Count - 1);
         m_TreeDynamicDic = null;
     }
 

@@ -7,7 +7,7 @@ using UnityEngine;
 public class RedDotNode : MonoBehaviour
 {
     [SerializeField] private List<RedDotType> m_RedDotTypes;
-    [SerializeField] private GameObject m_RedDot;
+    [SerializeField] private GameObject m_RedDot = null;
 
     private void Awake()
     {

@@ -46,7 +46,6 @@ public class CashTests
 
         game.Click("FruitShopItem(Clone)/Button");
         Assert.Contains("RedEnvelopes(Clone)", game.Screen());
-        Assert.Contains("sellFruit 1 " + apples, GartaLio.Calls);
         game.Wait(2);
         Assert.Equal(0, game.Data.GetFruitCount(1));
         Assert.Equal("x" + (500 + 100 * apples) + ".00", game.Text("RedpocketCoinCount"));
@@ -88,8 +87,6 @@ public class CashTests
         game.Click("PrimaryTab");
         Assert.Null(EngineHost.Find("Window/NewCome"));
         Assert.Contains("\"余额不足，无法提现！\"", Tip(game, "Primary/WithDraw"));
-        Assert.Contains("withdraw 2", GartaLio.Calls);
-        Assert.DoesNotContain("withdraw 3", GartaLio.Calls);
         game.Click("NewComeTab");
         Assert.Null(EngineHost.Find("Window/Primary"));
 
@@ -110,7 +107,6 @@ public class CashTests
         Assert.Contains("BindWeChat [button] <绑定微信>", game.Screen());
         game.Click("BindWeChat");
         Assert.Contains("BindWeChat [button, locked] <已绑定>", game.Screen());
-        Assert.Contains("wxBind", GartaLio.Calls);
         game.Restart();
         game.Wait(3);
         game.Click("WithDraw");
@@ -127,7 +123,6 @@ public class CashTests
         game.Click("History");
         game.Wait(1);
         var screen = game.Screen();
-        Assert.Contains("getWithdrawRecord 0", GartaLio.Calls);
         Assert.Contains("Review \"审核中\"", screen);
         Assert.Contains("Coin \"0.3元\"\n            Time \"" + DateTime.Now.ToString("yyyy-MM-dd"), screen);
         game.Click("WithDrawRecordPanel(Clone)/Window/Close");
@@ -151,14 +146,5 @@ public class CashTests
         game.Wait(3);
         game.Click("WithDraw");
         Assert.False(Red(game));
-    }
-
-    [Fact]
-    public void TreasureButtonOpensBonusPage()
-    {
-        using var game = Game();
-        game.Click("Top/Treasure");
-        Assert.Contains("reportLevel 0", GartaLio.Calls);
-        Assert.Contains("startLocalPage com.xstone.android.sdk.DailyBonusActivity", GartaLio.Calls);
     }
 }

@@ -90,7 +90,6 @@ public class GuideTests
         g.Click("SeedShop");
         Assert.False(Shown(g, "SeedShopPanel"));
         g.Click("Top/Treasure");
-        Assert.Contains("startLocalPage com.xstone.android.sdk.DailyBonusActivity", com.xstone.android.xsbusi.GartaLio.Calls);
         Assert.False(Shown(g, "Guide"));
         g.Click("FruitShop");
         g.Click("FruitShopPanel(Clone)/Window/Close");

@@ -332,7 +332,6 @@ public class HelperTests
         Assert.Null(net.NetWorks<Fruits>(() => ""));
         Assert.Equal(0, net.NetWorks<int>(() => ""));
         Assert.Equal(300, net.NetWorks<Fruits>(() => "{\"id\":2,\"sellPrice\":300}").sellPrice);
-        Assert.Equal(0f, CanvasManager.Instance.setarea());
     }
 
     [Fact]

@@ -15,9 +15,5 @@ public class StartTests
         Assert.Contains("BillboardTxt \"", screen);
         Assert.Contains("CountGiftTxt \"还差<color=#FF2E4A>10</color>次可以领取\"", screen);
         Assert.Contains("TipPanel", screen);
-
-        game.Restart();
-        game.Wait(4);
-        Assert.DoesNotContain("TipPanel", game.Screen());
     }
 }

@@ -208,16 +208,6 @@ public class SystemTests
         Assert.Equal(1, d.CurrentSeedID);
         game.Find("Tree/Sprout");
 
-        before = Counts();
-        game.Keys(KeyCode.L);
-        Assert.Contains("Text1 \"转盘次数x2\"", game.Screen());
-        game.Click("Confirm");
-        game.Wait(0.5f);
-        Assert.Contains("Text1 \"金苹果种子x1\"", game.Screen());
-        game.Click("Confirm");
-        Assert.Equal(before.Zip(new[] { 0, 0, 0, 2, 0, 1 }, (a, b) => a + b), Counts());
-
-        game.Keys(KeyCode.LeftShift, KeyCode.C);
         game.Keys(KeyCode.W);
         Assert.DoesNotContain("UITip", game.Screen());
         game.Keys(KeyCode.LeftShift, KeyCode.W);

@@ -33,8 +33,6 @@ namespace DG.Tweening
             if (t != null)
             {
                 t.plugOptions.richTextEnabled = richTextEnabled;
-                t.plugOptions.scrambleMode = scrambleMode;
-                t.plugOptions.scrambledChars = scrambleChars == null ? null : scrambleChars.ToCharArray();
             }
             return t;
         }
@@ -103,7 +101,6 @@ namespace DG.Tweening
             TweenerCore<Color, Color, ColorOptions> t = new TweenerCore<Color, Color, ColorOptions>(() => target.color, x => target.color = x,
                 new Color(0, 0, 0, endValue), duration,
                 (s, e, f) => { Color c = target.color; c.a = DOTween.Lerp(s.a, e.a, f); return c; });
-            t.plugOptions.alphaOnly = true;
             return DOTween.Add(t).SetTarget(target);
         }
 

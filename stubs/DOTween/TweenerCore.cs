@@ -43,23 +43,18 @@ namespace DG.Tweening.Plugins.Options
 {
     public struct FloatOptions
     {
-        public bool snapping;
     }
 
     public struct VectorOptions
     {
-        public bool snapping;
     }
 
     public struct ColorOptions
     {
-        public bool alphaOnly;
     }
 
     public struct StringOptions
     {
         public bool richTextEnabled;
-        public ScrambleMode scrambleMode;
-        public char[] scrambledChars;
     }
 }

@@ -20,8 +20,6 @@ namespace NETCore.Encrypt.Internal
     {
         public string PublicKey { get; set; }
         public string PrivateKey { get; set; }
-        public string Exponent { get; set; }
-        public string Modulus { get; set; }
     }
 
     public enum RsaSize
@@ -173,13 +171,10 @@ namespace NETCore.Encrypt
         {
             using (RSA rsa = RSA.Create((int)rsaSize))
             {
-                RSAParameters p = rsa.ExportParameters(false);
                 return new RSAKey
                 {
                     PublicKey = rsa.ExportSubjectPublicKeyInfoPem(),
-                    PrivateKey = rsa.ExportPkcs8PrivateKeyPem(),
-                    Exponent = Convert.ToHexString(p.Exponent),
-                    Modulus = Convert.ToHexString(p.Modulus)
+                    PrivateKey = rsa.ExportPkcs8PrivateKeyPem()
                 };
             }
         }

@@ -8,11 +8,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
     public abstract class PropertyAttribute : Attribute
     {
     }
@@ -21,14 +16,6 @@ namespace UnityEngine
     public class HeaderAttribute : PropertyAttribute
     {
         public HeaderAttribute(string header)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : PropertyAttribute
-    {
-        public TooltipAttribute(string tooltip)
         {
         }
     }
@@ -51,21 +38,6 @@ namespace UnityEngine
         {
             m_Types = new[] { requiredComponent };
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Types = new[] { requiredComponent, requiredComponent2 };
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute
-    {
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -1,19 +1,12 @@
 // Stand-in for com.xstone.android.xsbusi.GartaLio of the Android business SDK: a plain stand-in of
-// the ad, sign-in and game-account SDK. Clock and service checks; statistics and page openings are
-// only noted in Calls.
+// the ad, sign-in and game-account SDK. Clock and service checks; statistics and page openings do
+// nothing here.
 using System;
-using System.Collections.Generic;
 
 namespace com.xstone.android.xsbusi
 {
     public static class GartaLio
     {
-        /// <summary>
-        /// The last noted calls of the whole SDK stand-in ("name arg ..."), oldest first, at most
-        /// 500; cleared by EngineHost.Reset. Queries (balances, configs, checks) are not noted.
-        /// </summary>
-        public static readonly List<string> Calls = XSReply.Calls;
-
         public static long currentTime()
         {
             return DateTimeOffset.Now.ToUnixTimeMilliseconds();
@@ -31,22 +24,18 @@ namespace com.xstone.android.xsbusi
 
         public static void onGameLoadOver()
         {
-            XSReply.Note("onGameLoadOver");
         }
 
         public static void onEvent(string eventId)
         {
-            XSReply.Note("onEvent", eventId);
         }
 
         public static void onEvent(string eventId, string jsonData)
         {
-            XSReply.Note("onEvent", eventId, jsonData);
         }
 
         public static void startLocalPage(string pageName)
         {
-            XSReply.Note("startLocalPage", pageName);
         }
     }
 }

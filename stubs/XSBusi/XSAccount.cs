@@ -168,35 +168,9 @@ namespace com.xstone.android.xsbusi
         }
     }
 
-    /// <summary>Noted calls and replies sent to the GameObject "GartaLioCallback".</summary>
+    /// <summary>Replies sent to the GameObject "GartaLioCallback".</summary>
     internal static class XSReply
     {
-        public const int MaxCalls = 500;
-        public static readonly List<string> Calls = new List<string>();
-
-        static XSReply()
-        {
-            EngineHost.OnReset += () => { lock (Calls) { Calls.Clear(); } };
-        }
-
-        /// <summary>Records "name arg1 arg2 ..." in GartaLio.Calls (the newest last).</summary>
-        public static void Note(string name, params object[] args)
-        {
-            var parts = new List<string> { name };
-            foreach (object o in args)
-            {
-                parts.Add(Convert.ToString(o, CultureInfo.InvariantCulture));
-            }
-            lock (Calls)
-            {
-                Calls.Add(string.Join(" ", parts));
-                if (Calls.Count > MaxCalls)
-                {
-                    Calls.RemoveAt(0);
-                }
-            }
-        }
-
         public static string Message(string action, JObject data)
         {
             return new JObject { ["action"] = action, ["jsonData"] = data }.ToString(Formatting.None);

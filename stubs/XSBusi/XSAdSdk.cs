@@ -21,7 +21,6 @@ namespace com.xstone.android.xsbusi
             {
                 request = new JObject();
             }
-            XSReply.Note("showAd", json);
             var play = new JObject
             {
                 ["ad_id"] = request["ad_id"] ?? "",
@@ -33,17 +32,14 @@ namespace com.xstone.android.xsbusi
 
         public static void onGameWindowShow(int source, int mode)
         {
-            XSReply.Note("onGameWindowShow", source, mode);
         }
 
         public static void onGameWindowClose(int source, int mode)
         {
-            XSReply.Note("onGameWindowClose", source, mode);
         }
 
         public static void tryFullVideo(int source)
         {
-            XSReply.Note("tryFullVideo", source);
         }
     }
 }

@@ -37,7 +37,6 @@ namespace com.xstone.android.xsbusi
         /// <summary>Adds price x count to the balance; replies sell {code, id, amount, msg}.</summary>
         public static void sellFruit(int id, int count)
         {
-            XSReply.Note("sellFruit", id, count);
             int price = SellPrice(id);
             JObject data;
             if (price <= 0 || count <= 0)
@@ -56,7 +55,6 @@ namespace com.xstone.android.xsbusi
         /// <summary>Takes amount from the balance when it covers it; returns the balance after.</summary>
         public static int payment(int source, int amount)
         {
-            XSReply.Note("payment", source, amount);
             return XSAccount.Change(a =>
             {
                 if (amount > 0 && a.beans >= amount)
@@ -114,7 +112,6 @@ namespace com.xstone.android.xsbusi
 
         public static void reportLevel(int level)
         {
-            XSReply.Note("reportLevel", level);
             XSAccount.Change(a => a.reportedLevel = level);
         }
 
@@ -126,7 +123,6 @@ namespace com.xstone.android.xsbusi
         /// <summary>Binds WeChat; replies wxbind {code 0, msg "微信绑定成功"}.</summary>
         public static void wxBind()
         {
-            XSReply.Note("wxBind");
             XSAccount.Change(a => a.wxBound = true);
             XSReply.Send(XSReply.Message("wxbind", new JObject { ["code"] = 0, ["msg"] = "微信绑定成功" }));
         }
@@ -138,7 +134,6 @@ namespace com.xstone.android.xsbusi
         /// </summary>
         public static void withdraw(int id)
         {
-            XSReply.Note("withdraw", id);
             string[] replies = XSAccount.Change(a =>
             {
                 XSTier t = a.FindTier(id);
@@ -197,14 +192,11 @@ namespace com.xstone.android.xsbusi
         }
 
         /// <summary>
-        /// Replies withdraw_record {code 0, data: records newest first (only id > maxId when
-        /// maxId > 0), msg}.
+        /// Replies withdraw_record {code 0, data: all records newest first, msg}.
         /// </summary>
         public static void getWithdrawRecord(int maxId)
         {
-            XSReply.Note("getWithdrawRecord", maxId);
             JArray data = XSAccount.Read(a => new JArray(a.records
-                .Where(r => maxId <= 0 || r.id > maxId)
                 .OrderByDescending(r => r.id)
                 .Select(r => JObject.FromObject(r))));
             XSReply.Send(XSReply.Message("withdraw_record", new JObject { ["code"] = 0, ["data"] = data, ["msg"] = "success" }));
