@@ -71,11 +71,9 @@ namespace UnityEngine
             isPlaying = clip != null;
         }
 
-
         public void PlayOneShot(AudioClip c, float volumeScale = 1f)
         {
         }
-
     }
 
     public sealed class ParticleSystem : Component

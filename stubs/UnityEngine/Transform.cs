@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Transform and RectTransform (hierarchy, TRS composition, UI rect).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
