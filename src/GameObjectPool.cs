@@ -100,11 +100,8 @@ public class GameObjectPool : SingletonBase<GameObjectPool>
                 Utils.ResetLocal(obj.transform);
             }
 
-            if (parent != null)
-            {
-                obj.transform.SetParent(parent);
-                obj.transform.SetAsLastSibling();
-            }
+            obj.transform.SetParent(parent ?? m_ParentDic[type]);
+            obj.transform.SetAsLastSibling();
             //激活对象
             obj?.SetActive(true);
         }

@@ -83,9 +83,9 @@ public class GartaLioCallback : TSingleton<GartaLioCallback> {
                 m_quotaEnvelopesCallBack = SingletonBase<NetWork>.Instance.NetWorks<Packet<QuotaEnvelopesCallBack>>(() => jsonCallbackData);
                 Debug.LogError("同步玩家红包币：" + m_quotaEnvelopesCallBack.jsonData.userAmount);
                 SingletonBase<DataManager>.Instance.PlayerData.SdkMakeRedPacketCoin(m_quotaEnvelopesCallBack.jsonData.userAmount);
-                // This handler is stored only by withdraw. A balance sync that arrives before any
-                // withdraw call invokes a null delegate.
-                beans_add_syncDo(m_quotaEnvelopesCallBack.jsonData.userAmount);
+                // This handler is stored only by withdraw, so a balance sync that arrives before any
+                // withdraw call has no handler to run.
+                beans_add_syncDo?.Invoke(m_quotaEnvelopesCallBack.jsonData.userAmount);
                 break;
             case "sell":
                 Debug.LogError("水果售卖回调=>sell");

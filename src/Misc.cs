@@ -172,7 +172,7 @@ public class Misc
     public static float toFloat(string _data) {
         if (_data != null && _data.CompareTo("") > 0)
         {
-            return (float)Convert.ToDouble(_data);
+            return (float)Convert.ToDouble(_data, System.Globalization.CultureInfo.InvariantCulture);
         }
         return 0;
     }

@@ -63,7 +63,6 @@ public class RedDotManager : SingletonBase<RedDotManager>
             if(temp.Contains(item))
             {
                 temp.Remove(item);
-                return;
             }
         }
     }

@@ -20,13 +20,7 @@ public class RedDotNode : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (m_RedDotTypes == null)
-            return;
-        // UnRegisterRedDot takes the node out of one type's list per call, so once per type.
-        for (int i = 0; i < m_RedDotTypes.Count; i++)
-        {
-            SingletonBase<RedDotManager>.Instance.UnRegisterRedDot(this);
-        }
+        SingletonBase<RedDotManager>.Instance.UnRegisterRedDot(this);
     }
 
     public List<RedDotType> GetRedDotTypes()

@@ -46,6 +46,7 @@ public class RotationTest : MonoBehaviour
         // The Y key starts a spin on a random sector without a finish callback.
         if (Input.GetKeyDown(KeyCode.Y))
         {
+            _FinishCallback = null;
             _isStartRotate = true;
             _startTime = 0;
             index = UnityEngine.Random.Range(0, TargetPos.Length);
@@ -76,9 +77,9 @@ public class RotationTest : MonoBehaviour
                         (SingletonBase<UIManager>.Instance.OpenPanel<GetGoodsPanel>(3) as GetGoodsPanel).InitWinLuckDrawInfo();
 
                         // The close button and panel button were disabled when the spin began and
-                        // are only turned back on here.
-                        CloseBT.SetActive(true);
-                        PanelBT.interactable = true;
+                        // are only turned back on here; a Y spin before any draw has cached none.
+                        if (CloseBT != null) CloseBT.SetActive(true);
+                        if (PanelBT != null) PanelBT.interactable = true;
                        
                     });
                 }

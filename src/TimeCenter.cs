@@ -78,10 +78,10 @@ public class TimeCenter : SingletonBase<TimeCenter> {
         while (m_ReleaseQueue.Count > 0) {
             m_TempData = m_ReleaseQueue.Dequeue();
             try {
-                // A callback whose Target is null, for example a static method, is skipped. Its
-                // LoopCount then never decreases, so the task repeats forever.
+                // A callback whose Target is null, for example a static method, is skipped, but
+                // the run still counts, so the task ends after its loops.
+                m_TempData.LoopCount--;
                 if (m_TempData.Callback != null && m_TempData.Callback.Target != null) {
-                    m_TempData.LoopCount--;
                     m_TempData.Callback();
                 }
             }

@@ -393,7 +393,7 @@ public static class Utils
             if (!System.IO.File.Exists(file))
             {
                 string directoryPath = System.IO.Path.GetDirectoryName(file);
-                if (!System.IO.Directory.Exists(directoryPath))
+                if (directoryPath != "" && !System.IO.Directory.Exists(directoryPath))
                 {
                     System.IO.Directory.CreateDirectory(directoryPath);
                 }

@@ -76,9 +76,9 @@ public class UIManager : SingletonBase<UIManager>
     {
         if(m_CurrentPanel != null)
         {
-            // Reopening the panel that is already current leaves m_LastPanel null, so it never
-            // points at the same panel as m_CurrentPanel.
-            m_LastPanel = m_LastPanel == m_CurrentPanel ? null : m_CurrentPanel;
+            // Reopening the panel that is already current keeps m_LastPanel, so it never points at
+            // the same panel as m_CurrentPanel.
+            m_LastPanel = m_CurrentPanel.m_Type == type ? m_LastPanel : m_CurrentPanel;
         }
         var gameObject = LoadPanel(type, layers, parent != null ? parent : m_RootNode);
         if (!gameObject.activeSelf)

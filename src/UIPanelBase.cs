@@ -70,6 +70,8 @@ public class UIPanelBase : UIBase, IPanelEvent
     {
         if(m_TweenRect == null) return;
 
+        // A close tween still running from a close just before would hide the reopened panel.
+        DOTween.Kill(m_TweenRect);
         // The Y scale is flattened first so the panel grows vertically from zero to full height
         // over 0.3 seconds.
         m_TweenRect.localScale = new Vector3(1,0,1);

@@ -35,9 +35,13 @@ public class WithDrawItem : UIItemBase
                 go = OpenGameObj(2);
                 go.GetComponent<Text>().text = "审核中";                
             break;
+            default:
+                OpenGameObj(-1);
+            break;
         }
-        // Any other status leaves go null, so this line throws.
-        go.transform.Find("Text").GetComponent<Text>().text = wr.info;
+        // Any other status hides every label and leaves go null, so there is no label for the info.
+        if (go != null)
+            go.transform.Find("Text").GetComponent<Text>().text = wr.info;
     }
     //遍历出当前状态
     public GameObject OpenGameObj(int num)

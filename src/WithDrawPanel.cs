@@ -55,6 +55,7 @@ public class WithDrawPanel : UIPanelBase {
 
   public override void OpenAni() {
     if (m_TweenRect == null) return;
+    DOTween.Kill(m_TweenRect);
     m_TweenRect.localScale = new Vector3(1.2f, 0, 1.2f);
     m_TweenRect.DOScaleY(1.2f, 0.3f);
   }

@@ -31,6 +31,8 @@ public class CashTests
         return game.Screen();
     }
 
+    private static void Sdk(string message) => GameObject.Find("GartaLioCallback").SendMessage("callback", message);
+
     private static bool Red(TestGame game) => EngineHost.Find("WithDraw/RedPoint") != null;
 
     [Fact]
@@ -52,6 +54,12 @@ public class CashTests
         Assert.Equal(500 + 100 * apples, XSBusiSdk.getBeansAmount());
         Assert.Contains("HaveCount \"0\"", game.Screen());
         Assert.Contains("没有果实啦~快去种植吧！", Tip(game, "FruitShopItem(Clone)#2/Button"));
+
+        // A balance sync the SDK sends on its own, before any withdraw, sets the coins.
+        Sdk("{\"action\":\"beans_add_sync\",\"jsonData\":{\"addAmount\":300,\"userAmount\":9000}}");
+        EngineHost.Tick();
+        Assert.Equal(9000, game.Data.RedPacketCoin);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
@@ -130,6 +138,15 @@ public class CashTests
         game.Click("History");
         game.Wait(1);
         Assert.Single(Regex.Matches(game.Screen(), "WithDrawItem"));
+
+        // A record in a state the panel has no label for still shows its amount and date.
+        game.Click("WithDrawRecordPanel(Clone)/Window/Close");
+        game.Wait(1);
+        Sdk("{\"action\":\"withdraw_record\",\"jsonData\":{\"code\":0,\"msg\":\"success\",\"data\":[{\"id\":9,\"date\":\"2026-12-01\",\"amount\":\"5元\",\"status\":3,\"info\":\"\"}]}}");
+        game.Wait(1);
+        screen = game.Screen();
+        Assert.Contains("Coin \"5元\"\n            Time \"2026-12-01\"", screen);
+        Assert.DoesNotContain("Review", screen);
     }
 
     [Fact]

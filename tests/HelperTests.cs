@@ -43,6 +43,9 @@ public class HelperTests
         game.Wait(2f);
         Assert.Equal(1, once);
         Assert.False(tc.HasTask(id));
+        int bare = this.Delay(0.5f, null);
+        game.Wait(1f);
+        Assert.False(tc.HasTask(bare));
 
         int cd = this.CountDown(0.5f, () => loops++, 3);
         game.Wait(0.6f);
@@ -199,6 +202,13 @@ public class HelperTests
         Assert.Equal((short)-3, Misc.toShort("-3"));
         Assert.Equal((ushort)0, Misc.toUShort(""));
         Assert.Equal(2.5f, Misc.toFloat("2.5"));
+        var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = comma;
+        try { Assert.Equal(2.5f, Misc.toFloat("2.5")); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         Assert.Equal(0f, Misc.toFloat(""));
         Assert.Equal("", Misc.toString((string)null));
         Assert.Equal("5", Misc.toString(5));
