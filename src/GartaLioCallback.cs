@@ -171,10 +171,10 @@ public class GartaLioCallback : TSingleton<GartaLioCallback> {
     public void onEvent(string eventId, string jsonData) {
         // The extra info is wrapped as {"source": jsonData}, so the SDK receives one JSON object,
         // not the raw string.
-        TTT ttt = new TTT() {
+        EventSource eventSource = new EventSource() {
             source = jsonData,
         };
-        androidJavaClass_GartaLio.CallStatic("onEvent", eventId, JsonUtility.ToJson(ttt));
+        androidJavaClass_GartaLio.CallStatic("onEvent", eventId, JsonUtility.ToJson(eventSource));
     }
 
     /// <summary>
@@ -303,51 +303,51 @@ public class GartaLioCallback : TSingleton<GartaLioCallback> {
             Debug.LogError("发生高危状况==>生成假数据");
             // The fallback builds nine fixed tiers and zeroes card stock and red-packet coins. The
             // six type-1 entries fill the newcomer list, matching the six-item split below.
-            newWithdraw2 = new NewWithdraw();
-            newWithdraw2.fjAccount = "0";
-            newWithdrawList = new List<WithdrawConfigs>();
-            newWithdraw2.withdrawConfigs = new List<WithdrawConfigs>();
-            SetNW("0.3", 0, 0, 0, 1, 1);
-            SetNW("0.5", 0, 0, 0, 1, 1);
-            SetNW("1", 0, 0, 0, 1, 1);
-            SetNW("1.5", 0, 0, 0, 1, 1);
-            SetNW("3", 0, 0, 0, 1, 1);
-            SetNW("15", 0, 0, 0, 1, 1);
-            SetNW("300", 0, 0, 0, 0, 2);
-            SetNW("500", 0, 0, 0, 0, 2);
-            SetNW("1000", 0, 0, 0, 0, 2);
-            newWithdraw2.withdrawConfigs.AddRange(newWithdrawList);
-            SingletonBase<DataManager>.Instance.PlayerData.SetCardStock(Int32.Parse(newWithdraw2.fjAccount));
+            fallbackWithdraw = new NewWithdraw();
+            fallbackWithdraw.fjAccount = "0";
+            fallbackConfigs = new List<WithdrawConfigs>();
+            fallbackWithdraw.withdrawConfigs = new List<WithdrawConfigs>();
+            AddFallbackConfig("0.3", 0, 0, 0, 1, 1);
+            AddFallbackConfig("0.5", 0, 0, 0, 1, 1);
+            AddFallbackConfig("1", 0, 0, 0, 1, 1);
+            AddFallbackConfig("1.5", 0, 0, 0, 1, 1);
+            AddFallbackConfig("3", 0, 0, 0, 1, 1);
+            AddFallbackConfig("15", 0, 0, 0, 1, 1);
+            AddFallbackConfig("300", 0, 0, 0, 0, 2);
+            AddFallbackConfig("500", 0, 0, 0, 0, 2);
+            AddFallbackConfig("1000", 0, 0, 0, 0, 2);
+            fallbackWithdraw.withdrawConfigs.AddRange(fallbackConfigs);
+            SingletonBase<DataManager>.Instance.PlayerData.SetCardStock(Int32.Parse(fallbackWithdraw.fjAccount));
             SingletonBase<DataManager>.Instance.PlayerData.SdkMakeRedPacketCoin(0);
             m_newComeNeedList = new List<WithdrawConfigs>();
             m_primaryNeedList = new List<WithdrawConfigs>();
-            Debug.LogError("m_newWithdraw.withdrawConfigs.Count:" + newWithdraw2.withdrawConfigs.Count);
-            for (int i = 0; i < newWithdraw2.withdrawConfigs.Count; i++) {
+            Debug.LogError("m_newWithdraw.withdrawConfigs.Count:" + fallbackWithdraw.withdrawConfigs.Count);
+            for (int i = 0; i < fallbackWithdraw.withdrawConfigs.Count; i++) {
                 if (i >= 6) {
-                    m_primaryNeedList.Add(newWithdraw2.withdrawConfigs[i]);
+                    m_primaryNeedList.Add(fallbackWithdraw.withdrawConfigs[i]);
                 }
                 else {
-                    m_newComeNeedList.Add(newWithdraw2.withdrawConfigs[i]);
+                    m_newComeNeedList.Add(fallbackWithdraw.withdrawConfigs[i]);
                 }
             }
-            return newWithdraw2;
+            return fallbackWithdraw;
         }
     }
-    NewWithdraw newWithdraw2;
-    List<WithdrawConfigs> newWithdrawList;
+    NewWithdraw fallbackWithdraw;
+    List<WithdrawConfigs> fallbackConfigs;
     /// <summary>
-    /// Each call appends to newWithdrawList. The list must be freshly created before a batch, or
+    /// Each call appends to fallbackConfigs. The list must be freshly created before a batch, or
     /// entries from an earlier batch carry over.
     /// </summary>
-    void SetNW(string str,int aa,int bb,int cc,int dd,int ee) {
+    void AddFallbackConfig(string balance,int fjBeans,int id,int redBeans,int residue,int type) {
         WithdrawConfigs newWC = new WithdrawConfigs();
-        newWC.balance = str;
-        newWC.fjBeans = aa;
-        newWC.id = bb;
-        newWC.redBeans = cc;
-        newWC.residue = dd;
-        newWC.type = ee;
-        newWithdrawList.Add(newWC);
+        newWC.balance = balance;
+        newWC.fjBeans = fjBeans;
+        newWC.id = id;
+        newWC.redBeans = redBeans;
+        newWC.residue = residue;
+        newWC.type = type;
+        fallbackConfigs.Add(newWC);
     }
     /// <summary>
     /// 是否展示提现按钮红点
@@ -509,7 +509,7 @@ public class GartaLioCallback : TSingleton<GartaLioCallback> {
     /// Serializable, so that JsonUtility.ToJson writes the source field.
     /// </summary>
     [Serializable]
-    public struct TTT {
+    public struct EventSource {
         [SerializeField]
         public string source;
     }
