@@ -154,7 +154,7 @@ public class PlayerData
     public int RedPacketCoin => m_RedPacketCoin;
     public int CardStock => m_CardStock;
     public int WateringCount => m_WateringCount;
-    public ItemData GoldenApply => m_GoldenApple;
+    public ItemData GoldenApple => m_GoldenApple;
     public InteractionData GetInteractionData => m_InteractionData;
     public List<int> GetWaterDropData => m_WaterDrops;
     public string LastRefreshDay { get { return m_LastRefreshDay; } set { m_LastRefreshDay = value; } }

@@ -27,7 +27,7 @@ public class SeedShopPanel : UIPanelBase
             Utils.SetInteractable(redButton, true, Color.white, true);
             Utils.SetInteractable(goldButton, true, Color.white, true);
         }
-        goldTxt.text =string.Format("金苹果x{0}",SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Count);
+        goldTxt.text =string.Format("金苹果x{0}",SingletonBase<DataManager>.Instance.PlayerData.GoldenApple.Count);
     }
     public override void OnClose()
     {
@@ -82,11 +82,11 @@ public class SeedShopPanel : UIPanelBase
             Utils.SetInteractable(goldButton,true,Color.white,false);
             // An owned golden apple is used first. The ad offer is shown only when none are left
             // and ad uses remain for today.
-            if (SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Count > 0)
+            if (SingletonBase<DataManager>.Instance.PlayerData.GoldenApple.Count > 0)
             {
                 SingletonBase<DataManager>.Instance.PlayerData.Plant(2);
-                 SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Reduce(1);
-                 goldTxt.text = string.Format("金苹果x{0}", SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Count);
+                 SingletonBase<DataManager>.Instance.PlayerData.GoldenApple.Reduce(1);
+                 goldTxt.text = string.Format("金苹果x{0}", SingletonBase<DataManager>.Instance.PlayerData.GoldenApple.Count);
                  ViewUpdate.AllUpdate();
             }
             else
@@ -102,7 +102,7 @@ public class SeedShopPanel : UIPanelBase
                                   // A tree planted from an ad consumes no golden apple, but one of the day's ad plantings.
                                   SingletonBase<DataManager>.Instance.PlayerData.Plant(2);
                                   SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ReduceGoldenAppleADCount(1);
-                             goldTxt.text = string.Format("金苹果x{0}", SingletonBase<DataManager>.Instance.PlayerData.GoldenApply.Count);
+                             goldTxt.text = string.Format("金苹果x{0}", SingletonBase<DataManager>.Instance.PlayerData.GoldenApple.Count);
                              ViewUpdate.AllUpdate();
                              SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
                             }, () => {

@@ -66,7 +66,7 @@ public class OrchardTests
         Assert.Equal(0, game.Data.CurrentSeedID);
 
         game.Keys(KeyCode.L);
-        Assert.Equal(1, game.Data.GoldenApply.Count);
+        Assert.Equal(1, game.Data.GoldenApple.Count);
         game.Click("Confirm");
         game.Wait(0.3f);
         game.Click("Confirm");
@@ -75,7 +75,7 @@ public class OrchardTests
         Assert.Equal("金苹果x1", game.Text("GoldTxt"));
         game.Click("ShopItem_2/AppleButton");
         Assert.Equal(2, game.Data.CurrentSeedID);
-        Assert.Equal(0, game.Data.GoldenApply.Count);
+        Assert.Equal(0, game.Data.GoldenApple.Count);
     }
 
     [Fact]

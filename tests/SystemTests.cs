@@ -196,7 +196,7 @@ public class SystemTests
         game.Wait(4);
         var d = game.Data;
         var i = d.GetInteractionData;
-        int[] Counts() => new[] { d.WaterCoin, d.RedPacketCoin, i.DefenseCount, i.TurntableCount, i.StealCount, d.GoldenApply.Count };
+        int[] Counts() => new[] { d.WaterCoin, d.RedPacketCoin, i.DefenseCount, i.TurntableCount, i.StealCount, d.GoldenApple.Count };
         var before = Counts();
         game.Keys(KeyCode.O);
         game.Wait(1);

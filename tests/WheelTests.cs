@@ -102,7 +102,7 @@ public class WheelTests
         g.Wait(0.5f);
         Assert.DoesNotContain("GetGoodsPanel", g.Screen());
         Assert.Equal(5, Counts(g).TurntableCount);
-        Assert.Equal(1, g.Data.GoldenApply.Count);
+        Assert.Equal(1, g.Data.GoldenApple.Count);
     }
 
     [Fact]
@@ -120,6 +120,6 @@ public class WheelTests
         Assert.Equal(0, Quaternion.Angle(Wheel(g).rotation, Quaternion.identity) % 60, 1);
         Assert.Equal(water, g.Data.WaterCoin);
         Assert.Equal(0, Counts(g).DefenseCount);
-        Assert.Equal(0, g.Data.GoldenApply.Count);
+        Assert.Equal(0, g.Data.GoldenApple.Count);
     }
 }
