@@ -77,11 +77,11 @@ public class FruitShopItem : MonoBehaviour
     private void PlayAnimation()
     {
         // 钱袋实例
-        GameObject cal = Resources.Load<GameObject>("Prefabs/UIPrefabs/RedEnvelopes");
+        GameObject redEnvelopes = Resources.Load<GameObject>("Prefabs/UIPrefabs/RedEnvelopes");
 
         // Spawns 5 copies of the red-envelope prefab under TipNode that move between this item and
         // RedIcon.
-        StartCoroutine(TSingleton<TipControl>.Instance.CreatObjectToMove(cal, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "TipNode").transform, 5, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "RedIcon").transform, transform));
+        StartCoroutine(TSingleton<TipControl>.Instance.CreatObjectToMove(redEnvelopes, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "TipNode").transform, 5, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "RedIcon").transform, transform));
         
     }
 }

@@ -296,8 +296,8 @@ public class StealAIPanel : UIPanelBase
 
                         // This edits the loaded prefab asset itself, so the label it shows is the
                         // one the spawned copy carries.
-                        Transform pos = Resources.Load<GameObject>("Prefabs/UIPrefabs/Water").transform;
-                        pos.GetChild(0).GetComponent<Text>().text = stealCount + "g";
+                        Transform waterPrefab = Resources.Load<GameObject>("Prefabs/UIPrefabs/Water").transform;
+                        waterPrefab.GetChild(0).GetComponent<Text>().text = stealCount + "g";
                         StartCoroutine(TSingleton<TipControl>.Instance.CreatObjectToMove(Resources.Load<GameObject>("Prefabs/UIPrefabs/Water"), transform, 1, GoHomeBtn.transform, waterButtonList[j].transform));
 
                         // The same truncated amount that was left behind becomes the drop's new

@@ -6,25 +6,25 @@ using DG.Tweening;
 public class TipControl : TSingleton<TipControl>
 {
     /// <summary>
-    /// Spawns count copies of o, 0.05 s apart, each shifted up to ±100 x and ±90 y from selfPos,
+    /// Spawns count copies of prefab, 0.05 s apart, each shifted up to ±100 x and ±90 y from selfPos,
     /// drops 0.1 units, then flies and shrinks to targetPos and is destroyed on arrival.
     /// </summary>
-    public IEnumerator CreatObjectToMove(GameObject o,Transform t, int count,Transform targetPos,Transform selfPos)
+    public IEnumerator CreatObjectToMove(GameObject prefab,Transform parent, int count,Transform targetPos,Transform selfPos)
     {
-        float l = 0;
-        float s = 0;
+        float offsetX = 0;
+        float offsetY = 0;
         float flyTime = 0.8f;
         for (int i = 0; i < count; i++)
         {
-            l = UnityEngine.Random.Range(-100, 100);
-            s =  UnityEngine.Random.Range(-90, 90);
-            GameObject go = Instantiate(o, t);
+            offsetX = UnityEngine.Random.Range(-100, 100);
+            offsetY =  UnityEngine.Random.Range(-90, 90);
+            GameObject go = Instantiate(prefab, parent);
             go.transform.position = selfPos.position;
-            go.transform.localPosition = new Vector3(go.transform.localPosition.x + l, go.transform.localPosition.y + s, 0);
+            go.transform.localPosition = new Vector3(go.transform.localPosition.x + offsetX, go.transform.localPosition.y + offsetY, 0);
             go.transform.DOMoveY(go.transform.position.y - 0.1f, 0.3f).OnComplete(() =>
             {
                 go.transform.DOScale(0.8f, flyTime);
-                go.transform.DOMove(targetPos.transform.position, flyTime).OnComplete(() =>
+                go.transform.DOMove(targetPos.position, flyTime).OnComplete(() =>
                 {
                     // The harvest sound plays once for each copy that arrives.
                     Utils.PlayAudio(this, AudioEnum.果实收获);
