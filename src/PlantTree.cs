@@ -108,8 +108,7 @@ public class PlantTree : MonoBehaviour
                 treeStateObj[0].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i];
                 }
                 break;
             case TreeState.PlantSprout:
@@ -118,8 +117,7 @@ public class PlantTree : MonoBehaviour
                 treeStateObj[1].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 4];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 4];
                 }
                 break;
             case TreeState.PlantUpgrowth:
@@ -128,8 +126,7 @@ public class PlantTree : MonoBehaviour
                 treeStateObj[2].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 8];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 8];
                 }
                 break;
             case TreeState.PlantBranchGrowth:
@@ -138,8 +135,7 @@ public class PlantTree : MonoBehaviour
                 treeStateObj[3].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 12];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 12];
                 }
                 break;
             case TreeState.PlantLeafGrowth:
@@ -148,8 +144,7 @@ public class PlantTree : MonoBehaviour
                 treeStateObj[4].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 16];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 16];
                 }
                 break;
             case TreeState.PlantFruit:
@@ -158,8 +153,7 @@ public class PlantTree : MonoBehaviour
                 treeStateObj[5].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 20];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 20];
                 }
                 // Seed 1 shows red apples and seed 2 gold apples; for any other seed the fruit
                 // objects keep their current state.
@@ -180,8 +174,7 @@ public class PlantTree : MonoBehaviour
                 treeStateObj[6].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 24];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 24];
                 }
                 if (SingletonBase<DataManager>.Instance.PlayerData.CurrentSeedID == 1)
                 {

@@ -167,48 +167,42 @@ public class StealAIPanel : UIPanelBase
                 treeStateObj[0].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i];
                 }
                 break;
             case TreeState.PlantSprout:
                 treeStateObj[1].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 4];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 4];
                 }
                 break;
             case TreeState.PlantUpgrowth:
                 treeStateObj[2].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 8];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 8];
                 }
                 break;
             case TreeState.PlantBranchGrowth:
                 treeStateObj[3].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 12];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 12];
                 }
                 break;
             case TreeState.PlantLeafGrowth:
                 treeStateObj[4].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 16];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 16];
                 }
                 break;
             case TreeState.PlantFruit:
                 treeStateObj[5].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 20];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 20];
                 }
                 // Only seed IDs 1 and 2 toggle the fruit animations. Any other ID leaves them in
                 // their previous state.
@@ -227,8 +221,7 @@ public class StealAIPanel : UIPanelBase
                 treeStateObj[6].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
                 for (int i = 0; i < 4; i++)
                 {
-                    int j = i;
-                    waterCreateList[j].transform.localPosition = waterListPosition[j + 24];
+                    waterCreateList[i].transform.localPosition = waterListPosition[i + 24];
                 }
                 if (m_AIData.CurrentSeedID == 1)
                 {

@@ -106,10 +106,10 @@ public class WithDrawPanel : UIPanelBase {
 
     }
     m_BindWeChat.onClick.AddListener(() => {
-      TSingleton<GartaLioCallback>.Instance.wxBind(new System.Action(() => {
+      TSingleton<GartaLioCallback>.Instance.wxBind(() => {
         m_BindWeChat.interactable = false;
         m_BindWeChatImg.sprite = Resources.Load<Sprite>("UIIcon/BindWechat/已绑定");
-      }));
+      });
     });
 
     m_PrimaryWithDrawButton.onClick.AddListener(WithDrawClickPrimary);
@@ -152,31 +152,29 @@ public class WithDrawPanel : UIPanelBase {
   /// </summary>
   private void WithDrawClick() {
     if (TSingleton<GartaLioCallback>.Instance.isWXBind()) {
-      var residue = residueCount;
-      var CurrentID = id;
-      var CardStock = SingletonBase<DataManager>.Instance.PlayerData.CardStock;
-      var RedPacketCoin = (int)SingletonBase<DataManager>.Instance.PlayerData.RedPacketCoin;
+      var cardStock = SingletonBase<DataManager>.Instance.PlayerData.CardStock;
+      var redPacketCoin = SingletonBase<DataManager>.Instance.PlayerData.RedPacketCoin;
       // When both are short, only the balance message is shown.
-      if (CardStock < needCardCount || RedPacketCoin < needRedPocketCount) {
-        if (RedPacketCoin < needRedPocketCount) {
+      if (cardStock < needCardCount || redPacketCoin < needRedPocketCount) {
+        if (redPacketCoin < needRedPocketCount) {
           UIManager.UITip.PopTip("余额不足，无法提现！");
           closeState = true;
           SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
         }
         else {
-          if (CardStock < needCardCount) {
-            UIManager.UITip.PopTip(StringPool.Format("还需{0}福券，可通过观看视频获得！", needCardCount - CardStock));
+          if (cardStock < needCardCount) {
+            UIManager.UITip.PopTip(StringPool.Format("还需{0}福券，可通过观看视频获得！", needCardCount - cardStock));
             closeState = true;
             SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
           }
         }
       }
       else {
-        if (residue > 0) {
-          Debug.LogError("CurrentID++++++++++++++++" + CurrentID);
+        if (residueCount > 0) {
+          Debug.LogError("CurrentID++++++++++++++++" + id);
           // RefreshTxt and RefreshJB are passed as callbacks, so the displayed balance updates
           // when the SDK replies rather than here.
-          TSingleton<GartaLioCallback>.Instance.withdraw(CurrentID, new System.Action(RefreshTxt), new System.Action<int>(RefreshJB));
+          TSingleton<GartaLioCallback>.Instance.withdraw(id, RefreshTxt, RefreshJB);
           closeState = true;
           SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
           if (m_NewComeToggle.isOn) NewConIsOn();
@@ -200,17 +198,13 @@ public class WithDrawPanel : UIPanelBase {
   /// </summary>
   private void WithDrawClickPrimary() {
     if (TSingleton<GartaLioCallback>.Instance.isWXBind()) {
-      var residue = residueCount;
-      var CurrentID = id;
-      var CardStock = SingletonBase<DataManager>.Instance.PlayerData.CardStock;
-      var RedPacketCoin = (int)SingletonBase<DataManager>.Instance.PlayerData.RedPacketCoin;
-      if (RedPacketCoin < needRedPocketCount) {
+      if (SingletonBase<DataManager>.Instance.PlayerData.RedPacketCoin < needRedPocketCount) {
         UIManager.UITip.PopTip("余额不足，无法提现！");
         closeState = true;
         SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
       }
       else {
-        TSingleton<GartaLioCallback>.Instance.withdraw(CurrentID, new System.Action(RefreshTxt), new System.Action<int>(RefreshJB));
+        TSingleton<GartaLioCallback>.Instance.withdraw(id, RefreshTxt, RefreshJB);
         closeState = true;
         SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
         if (m_NewComeToggle.isOn) NewConIsOn();
@@ -229,14 +223,10 @@ public class WithDrawPanel : UIPanelBase {
     if (WConfig != null) {
       Debug.LogError("+++++++++++++++++++++++++++++++++");
       Debug.LogError(WConfig.fjBeans);
-      var need_FujuanCount = WConfig.fjBeans;
-      var need_RedPocketCount = WConfig.redBeans;
-      needCardCount = need_FujuanCount;
-      needRedPocketCount = need_RedPocketCount;
-      var id = WConfig.id;
-      this.id = id;
-      var state = WConfig.residue;
-      this.residueCount = state;
+      needCardCount = WConfig.fjBeans;
+      needRedPocketCount = WConfig.redBeans;
+      id = WConfig.id;
+      residueCount = WConfig.residue;
     }
     else {
       needCardCount = 1000;
@@ -293,61 +283,48 @@ public class WithDrawPanel : UIPanelBase {
   /// first tier with attempts is checked and the loop stops, so later tiers keep their state.
   /// </summary>
   private void NewConIsOn() {
-    int loopCount = 0;
-
     for (int i = 0; i < m_NewComeList.Count; i++) {
-      loopCount = i;
-      if (TSingleton<GartaLioCallback>.Instance.newComeNeedList[loopCount].residue <= 0) {
+      if (TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].residue <= 0) {
 
-        m_NewComeList[loopCount].GetComponent<Toggle>().isOn = false;
-        m_NewComeCountList[loopCount].gameObject.SetActive(false);
-        m_NewComeList[loopCount].transform.Find("Mask").gameObject.SetActive(true);
-        m_NewComeList[loopCount].interactable = false;
+        m_NewComeList[i].isOn = false;
+        m_NewComeCountList[i].gameObject.SetActive(false);
+        m_NewComeList[i].transform.Find("Mask").gameObject.SetActive(true);
+        m_NewComeList[i].interactable = false;
       }
       else {
-        m_NewComeList[loopCount].GetComponent<Toggle>().isOn = true;
-        minId = loopCount;
+        m_NewComeList[i].isOn = true;
+        minId = i;
         break;
       }
     }
 
     for (int i = 0; i < m_NewComeList.Count; i++) {
-      int toggleIndex = i;
-      if (m_NewComeList[toggleIndex].GetComponent<Toggle>().isOn) {
-        var need_FujuanCount = TSingleton<GartaLioCallback>.Instance.newComeNeedList[toggleIndex].fjBeans;
-        var need_RedPocketCount = TSingleton<GartaLioCallback>.Instance.newComeNeedList[toggleIndex].redBeans;
-        needCardCount = need_FujuanCount;
-        needRedPocketCount = need_RedPocketCount;
-        var id = TSingleton<GartaLioCallback>.Instance.newComeNeedList[toggleIndex].id;
-        this.id = id;
-        var state = TSingleton<GartaLioCallback>.Instance.newComeNeedList[toggleIndex].residue;
-        this.residueCount = state;
+      if (m_NewComeList[i].isOn) {
+        needCardCount = TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].fjBeans;
+        needRedPocketCount = TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].redBeans;
+        id = TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].id;
+        residueCount = TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].residue;
         needCardCountTxt.text = string.Format("{0}", needCardCount);
       }
-      var residue = TSingleton<GartaLioCallback>.Instance.newComeNeedList[toggleIndex].residue;
+      var residue = TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].residue;
       // When the last newcomer tier has no attempts left, the newcomer withdraw button is replaced
       // by a disabled display button.
-      if (toggleIndex == 5 && TSingleton<GartaLioCallback>.Instance.newComeNeedList[toggleIndex].residue == 0) TiXianHui();
+      if (i == 5 && TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].residue == 0) TiXianHui();
 
-      m_NewComeCountList[toggleIndex].text = string.Format("剩余次数：{0}次", residue);
+      m_NewComeCountList[i].text = string.Format("剩余次数：{0}次", residue);
     }
   }
 
   private void PrimaryIsOn() {
 
     for (int i = 0; i < m_PrimaryList.Count; i++) {
-      int toggleIndex = i;
       // If several toggles are on, the last one checked wins because the fields are overwritten
       // each time.
-      if (m_PrimaryList[toggleIndex].GetComponent<Toggle>().isOn) {
-        var need_FujuanCount = TSingleton<GartaLioCallback>.Instance.primaryNeedList[toggleIndex].fjBeans;
-        var need_RedPocketCount = TSingleton<GartaLioCallback>.Instance.primaryNeedList[toggleIndex].redBeans;
-        needCardCount = need_FujuanCount;
-        needRedPocketCount = need_RedPocketCount;
-        var id = TSingleton<GartaLioCallback>.Instance.primaryNeedList[toggleIndex].id;
-        this.id = id;
-        var state = TSingleton<GartaLioCallback>.Instance.primaryNeedList[toggleIndex].residue;
-        this.residueCount = state;
+      if (m_PrimaryList[i].isOn) {
+        needCardCount = TSingleton<GartaLioCallback>.Instance.primaryNeedList[i].fjBeans;
+        needRedPocketCount = TSingleton<GartaLioCallback>.Instance.primaryNeedList[i].redBeans;
+        id = TSingleton<GartaLioCallback>.Instance.primaryNeedList[i].id;
+        residueCount = TSingleton<GartaLioCallback>.Instance.primaryNeedList[i].residue;
         needCardCountTxt.text = string.Format("{0}", needCardCount);
       }
 
