@@ -83,10 +83,10 @@ public class Guide : UIPanelBase, IPointerClickHandler
     {
         // Smoothing from current towards diameter over about 0.3 seconds animates the spotlight
         // closing in.
-        float silder = Mathf.SmoothDamp(current, diameter, ref yVelocity, 0.3f);  //滑动速率
-        if (!Mathf.Approximately(silder, current))                                     //更换滑动速率
+        float slider = Mathf.SmoothDamp(current, diameter, ref yVelocity, 0.3f);  //滑动速率
+        if (!Mathf.Approximately(slider, current))                                     //更换滑动速率
         {
-            current = silder;
+            current = slider;
             material.SetFloat("_Silder", current);                                        //改材质属性的参数
         }
         
@@ -174,9 +174,7 @@ public class Guide : UIPanelBase, IPointerClickHandler
     }
 
     void MoveFinger(){
-        Vector2 localPos;
-        localPos = new Vector2();
-        localPos = Utils.ToScreenPos(target.transform);
+        Vector2 localPos = Utils.ToScreenPos(target.transform);
         RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform as RectTransform, localPos, Main.Instance.UICamera, out localPos);
         // Offsets the finger 10 units right and 140 units down, so it sits below the target point.
         localPos.x +=  10;

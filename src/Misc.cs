@@ -14,23 +14,23 @@ public class Misc
     /// 世界坐标是否在摄像机内
     /// </summary>
     /// <returns></returns>
-    public static bool isAPointInACamera(Camera cam,Vector3 wordPos)
+    public static bool isAPointInACamera(Camera cam,Vector3 worldPos)
     {
         // With a null camera the point counts as visible.
         if(cam != null)
         {
-            Vector3 s = cam.WorldToViewportPoint(wordPos);//判断那个点是否在那个摄像机内
+            Vector3 viewportPos = cam.WorldToViewportPoint(worldPos);//判断那个点是否在那个摄像机内
             // The unit rect covers the visible viewport, from 0 to 1 on each axis.
             UnityEngine.Rect r = new UnityEngine.Rect(0,0,1,1);//在视口空间的4个值
-            bool x = r.Contains(s);//判断viewport的值是否存在r区域中
-            bool y = false;
+            bool inViewport = r.Contains(viewportPos);//判断viewport的值是否存在r区域中
+            bool inDepth = false;
             // The viewport z is the distance from the camera, so this drops points behind it or
             // beyond the far plane.
-            if (s.z >= cam.nearClipPlane && s.z <= cam.farClipPlane)
+            if (viewportPos.z >= cam.nearClipPlane && viewportPos.z <= cam.farClipPlane)
             {
-                y = true;
+                inDepth = true;
             }
-            return x& y;
+            return inViewport& inDepth;
         }
         return true;
     }

@@ -31,12 +31,12 @@ public class RedDotManager : SingletonBase<RedDotManager>
         // Clearing first lets Initilize run again without Dictionary.Add throwing on duplicate
         // keys. A type registered without a condition always reports false.
         RedDotConditionDict.Clear();
-        RedDotConditionDict.Add(RedDotType.StealWatering, new RedDotAction(RedDotCondition.StealWatering));
-        RedDotConditionDict.Add(RedDotType.StealDynamic, new RedDotAction(RedDotCondition.StealDynamic));
-        RedDotConditionDict.Add(RedDotType.HaveFruit, new RedDotAction(RedDotCondition.HaveFruit));
-        RedDotConditionDict.Add(RedDotType.CountBox, new RedDotAction(RedDotCondition.CountBox));
-        RedDotConditionDict.Add(RedDotType.DaliyGift, new RedDotAction(RedDotCondition.DaliyGift));
-        RedDotConditionDict.Add(RedDotType.BigTurnTable, new RedDotAction(RedDotCondition.BigTurnTable));
+        RedDotConditionDict.Add(RedDotType.StealWatering, RedDotCondition.StealWatering);
+        RedDotConditionDict.Add(RedDotType.StealDynamic, RedDotCondition.StealDynamic);
+        RedDotConditionDict.Add(RedDotType.HaveFruit, RedDotCondition.HaveFruit);
+        RedDotConditionDict.Add(RedDotType.CountBox, RedDotCondition.CountBox);
+        RedDotConditionDict.Add(RedDotType.DaliyGift, RedDotCondition.DaliyGift);
+        RedDotConditionDict.Add(RedDotType.BigTurnTable, RedDotCondition.BigTurnTable);
     }
 
     /// <summary>
@@ -57,12 +57,12 @@ public class RedDotManager : SingletonBase<RedDotManager>
     /// <param name="item"></param>
     public void UnRegisterRedDot( RedDotNode item)
     {
-        foreach (var item1 in RedDotObjDict)
+        foreach (var pair in RedDotObjDict)
         {
-            var temp = item1.Value;
-            if(temp.Contains(item))
+            var nodes = pair.Value;
+            if(nodes.Contains(item))
             {
-                temp.Remove(item);
+                nodes.Remove(item);
             }
         }
     }

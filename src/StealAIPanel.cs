@@ -362,8 +362,8 @@ public class StealAIPanel : UIPanelBase
         // The panel starts one screen width (1080) to the right and slides in while the main
         // panels slide out to the left.
         m_TweenRect.anchoredPosition = new Vector2(1080, 0);
-        Tween tween1 = m_TweenRect.DOAnchorPosX(0, m_DurationTime);
-        tween1.onComplete = delegate ()
+        Tween tween = m_TweenRect.DOAnchorPosX(0, m_DurationTime);
+        tween.onComplete = delegate ()
         {
             GoHomeBtn.interactable = true;
         };
@@ -377,8 +377,8 @@ public class StealAIPanel : UIPanelBase
 
         // The panel hides itself and the main screen's steal button is re-enabled only when the
         // main panel's return tween completes.
-        Tween tween1 = m_MainGamePanel.DOAnchorPosX(0, m_DurationTime);
-        tween1.onComplete = delegate ()
+        Tween tween = m_MainGamePanel.DOAnchorPosX(0, m_DurationTime);
+        tween.onComplete = delegate ()
         {
             SingletonBase<UIManager>.Instance.GetScript<MainGamePanel>().m_StealWaterButton.interactable = true;
 

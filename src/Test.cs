@@ -47,25 +47,25 @@ public class Test : MonoBehaviour
         // used without a null check.
         if (Input.GetKeyDown(KeyCode.L))
         {
-            List<string> str = new List<string>();
-            List<string> spr = new List<string>();
-            List<PlayerData.ItemData> item = new List<PlayerData.ItemData>();
-            PlayerData.ItemData c = new PlayerData.ItemData();
-            c.Id = 4;
-            c.Count = 2;
-            item.Add(c);
-            PlayerData.ItemData d = new PlayerData.ItemData();
-            d.Id = 5;
-            d.Count = 1;
-            item.Add(d);
-            for (int i = 0; i < item.Count; i++)
+            List<string> names = new List<string>();
+            List<string> icons = new List<string>();
+            List<PlayerData.ItemData> items = new List<PlayerData.ItemData>();
+            PlayerData.ItemData spins = new PlayerData.ItemData();
+            spins.Id = 4;
+            spins.Count = 2;
+            items.Add(spins);
+            PlayerData.ItemData goldenApple = new PlayerData.ItemData();
+            goldenApple.Id = 5;
+            goldenApple.Count = 1;
+            items.Add(goldenApple);
+            for (int i = 0; i < items.Count; i++)
             {
-                SingletonBase<DataManager>.Instance.PlayerData.AddItem(item[i].Id, PlayerData.ItemType.Other, item[i].Count);
-                ItemConfig config = SingletonBase<DataManager>.Instance.GetConfig<ItemConfig>(item[i].Id);
-                str.Add(string.Format("{0}x{1}", config.Name, item[i].Count));
-                spr.Add(config.ResIcon);
+                SingletonBase<DataManager>.Instance.PlayerData.AddItem(items[i].Id, PlayerData.ItemType.Other, items[i].Count);
+                ItemConfig config = SingletonBase<DataManager>.Instance.GetConfig<ItemConfig>(items[i].Id);
+                names.Add(string.Format("{0}x{1}", config.Name, items[i].Count));
+                icons.Add(config.ResIcon);
             }
-            (SingletonBase<UIManager>.Instance.OpenPanel<GetGoodsPanel>(UILayer.TipLayer) as GetGoodsPanel).InitShowInfo(item.Count, str, spr);
+            (SingletonBase<UIManager>.Instance.OpenPanel<GetGoodsPanel>(UILayer.TipLayer) as GetGoodsPanel).InitShowInfo(items.Count, names, icons);
         }
     }
 }

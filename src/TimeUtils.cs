@@ -171,7 +171,7 @@ public static class Utils
     public static TweenerCore<string, string, StringOptions> DOText(this Text target, string endValue, float duration,
         UnityAction callback = null, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
     {
-        TweenerCore<string, string, StringOptions> token = DOTween.To(() => { return target.text; }, // 开始值，将target.text的值返回给tweenerCore内部的startValue字段
+        TweenerCore<string, string, StringOptions> tween = DOTween.To(() => { return target.text; }, // 开始值，将target.text的值返回给tweenerCore内部的startValue字段
            (x) =>
            {
                target.text = x; // 设置目标的Text属性
@@ -181,8 +181,8 @@ public static class Utils
                    callback?.Invoke();
            }, endValue, duration);
         // SetTarget lets DOTween.Kill(target) find and stop this tween.
-        token.SetOptions(richTextEnabled, scrambleMode, scrambleChars).SetTarget(target);
-        return token;
+        tween.SetOptions(richTextEnabled, scrambleMode, scrambleChars).SetTarget(target);
+        return tween;
     }
 
     public static TweenerCore<Color, Color, ColorOptions>[] DoFades(this GameObject gameObject, float endValue, float duration = 1)
@@ -198,9 +198,9 @@ public static class Utils
         return resultTweens;
     }
 
-    public static Vector2 ToScreenPos(this Transform worldPos)
+    public static Vector2 ToScreenPos(this Transform transform)
     {
-        return RectTransformUtility.WorldToScreenPoint(Main.Instance.UICamera, worldPos.position);
+        return RectTransformUtility.WorldToScreenPoint(Main.Instance.UICamera, transform.position);
     }
 
     // 播放声音
@@ -292,10 +292,10 @@ public static class Utils
     {
         // Every non-digit is stripped, so "-3.5" gives 35. Input with no digits, or beyond int
         // range, gives 0.
-        string noNumTxt = System.Text.RegularExpressions.Regex.Replace(content, @"[^0-9]+", "");
-        int prizeNumber = 0;
-        int.TryParse(noNumTxt, out prizeNumber);
-        return prizeNumber;
+        string digits = System.Text.RegularExpressions.Regex.Replace(content, @"[^0-9]+", "");
+        int number = 0;
+        int.TryParse(digits, out number);
+        return number;
     }
 
     /// <summary>

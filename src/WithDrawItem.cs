@@ -18,9 +18,8 @@ public class WithDrawItem : UIItemBase
     }
 
     private void CheckState(WithdrawalRecord wr){
-        int num =wr.status;
         GameObject go = null;
-        switch (num)
+        switch (wr.status)
         {
             // Status 1 shows label 0, status 2 label 1, and status 6 label 2.
             case 1:
@@ -46,22 +45,22 @@ public class WithDrawItem : UIItemBase
     //遍历出当前状态
     public GameObject OpenGameObj(int num)
     {
-        GameObject TargetGo = null;
+        GameObject target = null;
         for (int i = 0; i < m_ReviewLabel.Length;i++)
         {
             // Only the label at index num is shown and the rest are hidden; its child Text wraps
             // horizontally and overflows vertically.
             if(i == num)
             {   
-                TargetGo = m_ReviewLabel[i];
+                target = m_ReviewLabel[i];
                 m_ReviewLabel[i].SetActive(true);
-                Text tmp = m_ReviewLabel[i].transform.Find("Text").GetComponent<Text>();
-                tmp.horizontalOverflow = HorizontalWrapMode.Wrap;
-                tmp.verticalOverflow = VerticalWrapMode.Overflow;
+                Text info = m_ReviewLabel[i].transform.Find("Text").GetComponent<Text>();
+                info.horizontalOverflow = HorizontalWrapMode.Wrap;
+                info.verticalOverflow = VerticalWrapMode.Overflow;
             }else{
                 m_ReviewLabel[i].SetActive(false);
             }
         }
-        return TargetGo;
+        return target;
     }
 }
