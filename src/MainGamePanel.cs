@@ -155,7 +155,7 @@ public class MainGamePanel : UIPanelBase
         m_MySteriousBoxButton.onClick.AddListener(() =>
         {
             // The box opens only after at least 10 waterings. Below that the click does nothing.
-            if (SingletonBase<DataManager>.Instance.PlayerData.WateringCount >= 10)
+            if (SingletonBase<DataManager>.Instance.PlayerData.WateringCount >= PlayerData.BoxWateringCount)
             {
                 SingletonBase<UIManager>.Instance.OpenPanel<MysteriousBoxPanel>(1);
             }
@@ -168,7 +168,7 @@ public class MainGamePanel : UIPanelBase
         m_leafGrowthButton.onClick.AddListener(LeafGrowthClick);
         m_fruitButton.onClick.AddListener(FruitClick);
         //浇水按钮加监听
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
         {
             int index = i;
             m_WaterBttonList[index].onClick.AddListener(() =>

@@ -106,7 +106,7 @@ public class PlantTree : MonoBehaviour
                 plantGo.SetActive(true);
                 plantTips.SetActive(false);
                 treeStateObj[0].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i];
                 }
@@ -115,7 +115,7 @@ public class PlantTree : MonoBehaviour
                 plantGo.SetActive(false);
                 plantTips.SetActive(true);
                 treeStateObj[1].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 4];
                 }
@@ -124,7 +124,7 @@ public class PlantTree : MonoBehaviour
                 plantGo.SetActive(false);
                 plantTips.SetActive(true);
                 treeStateObj[2].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 8];
                 }
@@ -133,7 +133,7 @@ public class PlantTree : MonoBehaviour
                 plantGo.SetActive(false);
                 plantTips.SetActive(true);
                 treeStateObj[3].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 12];
                 }
@@ -142,7 +142,7 @@ public class PlantTree : MonoBehaviour
                 plantGo.SetActive(false);
                 plantTips.SetActive(true);
                 treeStateObj[4].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 16];
                 }
@@ -151,7 +151,7 @@ public class PlantTree : MonoBehaviour
                 plantGo.SetActive(false);
                 plantTips.SetActive(true);
                 treeStateObj[5].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 20];
                 }
@@ -172,7 +172,7 @@ public class PlantTree : MonoBehaviour
                 plantGo.SetActive(false);
                 plantTips.SetActive(true);
                 treeStateObj[6].transform.Find("Protected").gameObject.SetActive(SingletonBase<DataManager>.Instance.PlayerData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 24];
                 }

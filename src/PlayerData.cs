@@ -115,7 +115,7 @@ public class PlayerData
     // 树上的水滴位置数
     public const int WaterDropSlotCount = 4;
     // 开启神秘宝箱需要的浇水次数
-    private const int BoxWateringCount = 10;
+    public const int BoxWateringCount = 10;
 
     private const string TreeSwitchEvent = "Event_TreeSwitchState";
     private const string WaterDropEvent = "Event_RefreshWaterDrop";

@@ -37,7 +37,7 @@ public static class RedDotCondition
     public static bool CountBox(object[] objects)
     {
         // The dot shows once 10 or more waterings are recorded.
-        return SingletonBase<DataManager>.Instance.PlayerData.WateringCount >= 10;
+        return SingletonBase<DataManager>.Instance.PlayerData.WateringCount >= PlayerData.BoxWateringCount;
     }
 
     public static bool DaliyGift(object[] objects)

@@ -118,7 +118,7 @@ public class StealAIPanel : UIPanelBase
     {
         // All four drops are hidden first, so a slot whose amount is 0, or that lies beyond count,
         // stays hidden.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
             waterCreateList[i].gameObject.SetActive(false);
         for (int i = 0; i < count; i++)
         {
@@ -165,42 +165,42 @@ public class StealAIPanel : UIPanelBase
                 // Each stage object must have a child named "Protected". Find returns null
                 // otherwise and this throws.
                 treeStateObj[0].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i];
                 }
                 break;
             case TreeState.PlantSprout:
                 treeStateObj[1].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 4];
                 }
                 break;
             case TreeState.PlantUpgrowth:
                 treeStateObj[2].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 8];
                 }
                 break;
             case TreeState.PlantBranchGrowth:
                 treeStateObj[3].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 12];
                 }
                 break;
             case TreeState.PlantLeafGrowth:
                 treeStateObj[4].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 16];
                 }
                 break;
             case TreeState.PlantFruit:
                 treeStateObj[5].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 20];
                 }
@@ -219,7 +219,7 @@ public class StealAIPanel : UIPanelBase
                 break;
             case TreeState.PlantHavest:
                 treeStateObj[6].transform.Find("Protected").gameObject.SetActive(m_AIData.GetInteractionData.ShieldActiveState);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
                 {
                     waterCreateList[i].transform.localPosition = waterListPosition[i + 24];
                 }
@@ -250,7 +250,7 @@ public class StealAIPanel : UIPanelBase
         base.AddListener();
         // j is copied so each listener keeps its own index and does not capture the shared loop
         // variable.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < PlayerData.WaterDropSlotCount; i++)
         {
             int j = i;
             // stealCount is declared here, so each button's closure gets its own copy, which is

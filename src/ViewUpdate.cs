@@ -59,10 +59,10 @@ public class ViewUpdate : MonoBehaviour
                 SingletonBase<DataManager>.Instance.GetConfig<PlantConfig>(SingletonBase<DataManager>.Instance.PlayerData.CurrentSeedID).OneNum);
         }
         //每日浇水十杯礼包领取次数
-        if (SingletonBase<DataManager>.Instance.PlayerData.WateringCount < 10)
+        if (SingletonBase<DataManager>.Instance.PlayerData.WateringCount < PlayerData.BoxWateringCount)
         {
             countGiftTxt.text = StringPool.Format("还差<color=#FF2E4A>{0}</color>次可以领取",
-                10 - SingletonBase<DataManager>.Instance.PlayerData.WateringCount);
+                PlayerData.BoxWateringCount - SingletonBase<DataManager>.Instance.PlayerData.WateringCount);
         }
         else
         {
