@@ -365,9 +365,9 @@ public class GartaLioCallback : TSingleton<GartaLioCallback> {
     /// 红包提现
     /// </summary>
     /// <param name="id">提现配置ID</param>
-    public void withdraw(int id, Action action, Action<int> action2) {
-        WithDrawDo = action;
-        beans_add_syncDo = action2;
+    public void withdraw(int id, Action onWithdraw, Action<int> onBeansSync) {
+        WithDrawDo = onWithdraw;
+        beans_add_syncDo = onBeansSync;
         androidJavaClass_BusiSdk.CallStatic("withdraw", id);
     }
 
