@@ -19,13 +19,13 @@ public class CanvasManager : TSingleton<CanvasManager>
     /// 获取不安全区域
     /// </summary>
     /// <returns></returns>
-    public float setarea()
+    public float getUnsafeArea()
     {
 
-        float y = ReturnSafeArea().height;
+        float safeHeight = ReturnSafeArea().height;
 
         // Returns the pixel height outside the safe area, for example 2436 minus 2340 gives 96.
-        float area = Screen.height - y;
+        float area = Screen.height - safeHeight;
 
         return area;
 

@@ -47,8 +47,8 @@ public class GameObjectPool : SingletonBase<GameObjectPool>
     /// <param name="OnGet">释放SetData函数</param>
     public GameObject Get(string resPath, Transform parent = null, UnityAction<GameObject> OnGet = null)
     {
-        string[] name = resPath.Split('/');
-        return GetObject(name[name.Length - 1], resPath, parent, OnGet);
+        string[] pathParts = resPath.Split('/');
+        return GetObject(pathParts[pathParts.Length - 1], resPath, parent, OnGet);
     }
 
     /// <summary>                     

@@ -44,15 +44,15 @@ public class ResourcesManager : SingletonBase<ResourcesManager>
     private IEnumerator ReallyLoadAssetAsync<T>(string name, UnityAction<T> callback) where T : Object
     {
         //异步加载资源
-        ResourceRequest r = Resources.LoadAsync<T>(name);
+        ResourceRequest request = Resources.LoadAsync<T>(name);
         //等待资源加载完毕
-        yield return r;
+        yield return request;
         //如果想实例化
-        if (r.asset is GameObject)
+        if (request.asset is GameObject)
             //把实例化结果给外部
-            callback(GameObject.Instantiate(r.asset) as T);
+            callback(GameObject.Instantiate(request.asset) as T);
         else
             //否则直接返回资源给外部
-            callback(r.asset as T);
+            callback(request.asset as T);
     }
 }

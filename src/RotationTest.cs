@@ -87,10 +87,10 @@ public class RotationTest : MonoBehaviour
         }
     }
     /// <summary>
-    /// Bts must hold the close button at index 0 and the panel button at index 1; they are cached
+    /// buttons must hold the close button at index 0 and the panel button at index 1; they are cached
     /// on the first call and later arrays are ignored.
     /// </summary>
-    public void StartLuckDraw(UnityAction<int> finishCallback = null, UnityEngine.UI.Button[] Bts = null)
+    public void StartLuckDraw(UnityAction<int> finishCallback = null, UnityEngine.UI.Button[] buttons = null)
     {
         _FinishCallback = finishCallback;
         _isStartRotate = true;
@@ -101,11 +101,11 @@ public class RotationTest : MonoBehaviour
         _targetAngels = Quaternion.Euler(0, 0, TargetPos[index]);
         if (CloseBT == null)
         {
-            CloseBT = Bts[0].gameObject;
+            CloseBT = buttons[0].gameObject;
         }
         if (PanelBT == null)
         {
-            PanelBT = Bts[1];
+            PanelBT = buttons[1];
         }
     }
 }

@@ -65,7 +65,7 @@ public class SeedShopPanel : UIPanelBase
         else
         {
             Utils.SetInteractable(redButton, true, Color.white, true);
-            UIManager.UITip.PopTip("专一一些，让当前种植的小树长大结果吧！"); ;
+            UIManager.UITip.PopTip("专一一些，让当前种植的小树长大结果吧！");
         }
         // Every path except the ad offer closes the shop through the closeState branch, which only
         // deactivates it.

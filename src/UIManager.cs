@@ -222,8 +222,8 @@ public class UIManager : SingletonBase<UIManager>
 
         // Only the GameObjects are destroyed here; OnClose is not called and m_UiList is left as
         // it is.
-        var enumerator = m_PanelDic.Keys;
-        foreach (var key in enumerator)
+        var keys = m_PanelDic.Keys;
+        foreach (var key in keys)
         {
             UnityEngine.Object.Destroy(m_PanelDic[key].m_PanelObject);
         }
