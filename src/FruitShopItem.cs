@@ -81,7 +81,7 @@ public class FruitShopItem : MonoBehaviour
 
         // Spawns 5 copies of the red-envelope prefab under TipNode that move between this item and
         // RedIcon.
-        StartCoroutine(TSingleton<TipControl>.Instance.CreatObjectToMove(redEnvelopes, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "TipNode").transform, 5, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "RedIcon").transform, transform));
+        StartCoroutine(TSingleton<TipControl>.Instance.CreateObjectToMove(redEnvelopes, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "TipNode").transform, 5, Misc.findChild(TSingleton<CanvasManager>.Instance.transform, "RedIcon").transform, transform));
         
     }
 }

@@ -46,7 +46,7 @@ public class Guide : UIPanelBase, IPointerClickHandler
         
         target.rectTransform.GetWorldCorners(corners);      //找到要聚焦模块的四角
         // The spotlight radius is half the diagonal of the target in canvas space.
-        diameter = Vector2.Distance(WordToCanvasPos(canvas, corners[0]), WordToCanvasPos(canvas, corners[2])) / 2;//两角距离的一半
+        diameter = Vector2.Distance(WorldToCanvasPos(canvas, corners[0]), WorldToCanvasPos(canvas, corners[2])) / 2;//两角距离的一半
         float x = corners[0].x + (corners[3].x - corners[0].x) / 2;   //找到x轴的中心点
         float y = corners[0].y + (corners[1].y - corners[0].y) / 2;    //找到y轴的中心点
         Vector3 worldPos = new Vector3(x, y, 0);     //世界中的聚焦坐标
@@ -63,7 +63,7 @@ public class Guide : UIPanelBase, IPointerClickHandler
         {
             // current holds the largest distance from the focus centre to a canvas corner, so the
             // circle starts by covering the whole screen and Update shrinks it to diameter.
-            current = Mathf.Max(Vector3.Distance(WordToCanvasPos(canvas, corners[i]), worldPos), current);
+            current = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, corners[i]), worldPos), current);
             //画布四个角到要聚焦模块中心的最大距离
         }
         material.SetFloat("_Silder", current);                              //更改半径大小
@@ -98,7 +98,7 @@ public class Guide : UIPanelBase, IPointerClickHandler
     /// </summary>
     /// <param name="world"></param>
     /// <returns></returns>
-    public Vector2 WordToCanvasPos(Canvas canvas, Vector3 world)                   //坐标转换
+    public Vector2 WorldToCanvasPos(Canvas canvas, Vector3 world)                   //坐标转换
     {
         Vector2 localPos = Vector2.zero;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, world, null, out localPos);

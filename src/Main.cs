@@ -29,7 +29,7 @@ public class Main : MonoBehaviour
         // panels open.
         TSingleton<GartaLioCallback>.Instance.Init();
         SingletonBase<DataManager>.Instance.Init();
-        SingletonBase<RedDotManager>.Instance.Initilize();
+        SingletonBase<RedDotManager>.Instance.Initialize();
 
         m_PlayerData = SingletonBase<DataManager>.Instance.PlayerData;
 

@@ -182,7 +182,7 @@ public class MainGamePanel : UIPanelBase
                 m_WaterBttonList[index].gameObject.SetActive(false);
                 //飞行特效
                 StartCoroutine(
-                TSingleton<TipControl>.Instance.CreatObjectToMove(obj, transform, 1,
+                TSingleton<TipControl>.Instance.CreateObjectToMove(obj, transform, 1,
                     m_WateringButton.transform, m_WaterBttonList[index].transform));
                 // The drops are granted right away. The view refresh waits 1 s so it lands after
                 // the 1 s flight.
@@ -296,7 +296,7 @@ public class MainGamePanel : UIPanelBase
     
         SingletonBase<DataManager>.Instance.PlayerData.ReceivingFruit(fruitAmount);
         StartCoroutine(
-            TSingleton<TipControl>.Instance.CreatObjectToMove(fruit, transform, fruitAmount,
+            TSingleton<TipControl>.Instance.CreateObjectToMove(fruit, transform, fruitAmount,
             m_FruitShopButton.transform, m_HavestButton.transform));
           
         ViewUpdate.AllUpdate();

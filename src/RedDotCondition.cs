@@ -6,7 +6,7 @@ using UnityEngine;
 public static class RedDotCondition
 {
     /// <summary>
-    /// No condition objects argument is read. NewChat is not registered in Initilize, so Check
+    /// No condition objects argument is read. NewChat is not registered in Initialize, so Check
     /// never consults it.
     /// </summary>
     public static bool NewChat(object[] objects)

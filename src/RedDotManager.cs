@@ -26,9 +26,9 @@ public class RedDotManager : SingletonBase<RedDotManager>
     /// <summary>
     /// 初始化
     /// </summary>
-    public void Initilize()
+    public void Initialize()
     {
-        // Clearing first lets Initilize run again without Dictionary.Add throwing on duplicate
+        // Clearing first lets Initialize run again without Dictionary.Add throwing on duplicate
         // keys. A type registered without a condition always reports false.
         RedDotConditionDict.Clear();
         RedDotConditionDict.Add(RedDotType.StealWatering, RedDotCondition.StealWatering);

@@ -12,7 +12,7 @@ public class RotationTest : MonoBehaviour
     private Transform _rotateTrans;
     private float _rotateSpeed = 2;
     private bool _isStartRotate;
-    private Quaternion _targetAngels = Quaternion.identity;
+    private Quaternion _targetAngles = Quaternion.identity;
     private float _startTime;
     private float _curTime;
     private UnityAction<int> _FinishCallback;
@@ -50,7 +50,7 @@ public class RotationTest : MonoBehaviour
             _isStartRotate = true;
             _startTime = 0;
             index = UnityEngine.Random.Range(0, TargetPos.Length);
-            _targetAngels = Quaternion.Euler(0, 0, TargetPos[index]);
+            _targetAngles = Quaternion.Euler(0, 0, TargetPos[index]);
         }
         if (_isStartRotate)
         {
@@ -63,9 +63,9 @@ public class RotationTest : MonoBehaviour
             {
                 // The 6-degree window stops the snap from being visible, while still giving a slow
                 // wheel time to reach the target sector.
-                if (Quaternion.Angle(_rotateTrans.rotation, _targetAngels) < 6)
+                if (Quaternion.Angle(_rotateTrans.rotation, _targetAngles) < 6)
                 {
-                    _rotateTrans.rotation = _targetAngels;
+                    _rotateTrans.rotation = _targetAngles;
                     _isStartRotate = false;
                     // The spin count is reduced only after the wheel has stopped and a 0.5 second
                     // pause has passed, and the callback receives the count after that reduction.
@@ -98,7 +98,7 @@ public class RotationTest : MonoBehaviour
         // Each spin begins again at full speed, since the previous spin left Speed eased down.
         Speed = 1000f;
         index = SingletonBase<TurnTableDataManager>.Instance.GetPlayID() - 1;
-        _targetAngels = Quaternion.Euler(0, 0, TargetPos[index]);
+        _targetAngles = Quaternion.Euler(0, 0, TargetPos[index]);
         if (CloseBT == null)
         {
             CloseBT = buttons[0].gameObject;

@@ -9,7 +9,7 @@ public class TipControl : TSingleton<TipControl>
     /// Spawns count copies of prefab, 0.05 s apart, each shifted up to ±100 x and ±90 y from selfPos,
     /// drops 0.1 units, then flies and shrinks to targetPos and is destroyed on arrival.
     /// </summary>
-    public IEnumerator CreatObjectToMove(GameObject prefab,Transform parent, int count,Transform targetPos,Transform selfPos)
+    public IEnumerator CreateObjectToMove(GameObject prefab,Transform parent, int count,Transform targetPos,Transform selfPos)
     {
         float offsetX = 0;
         float offsetY = 0;

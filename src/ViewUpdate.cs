@@ -38,7 +38,7 @@ public class ViewUpdate : MonoBehaviour
     /// <summary>
     /// 刷新红包币显示
     /// </summary>
-    public static void ReshesCoin()
+    public static void RefreshCoin()
     {
         redpocketCoinCount.text = "x" + SingletonBase<DataManager>.Instance.PlayerData.RedPacketCoin;
     }

@@ -115,7 +115,7 @@ public class WithDrawPanel : UIPanelBase {
     m_PrimaryWithDrawButton.onClick.AddListener(WithDrawClickPrimary);
     m_NewComeWithDrawButton.onClick.AddListener(WithDrawClick);
     m_NewComeToggle.onValueChanged.AddListener((bool isOn) => {
-      NewConIsOn();
+      NewComeIsOn();
     });
     m_PrimaryToggle.onValueChanged.AddListener((bool isOn) => {
       PrimaryIsOn();
@@ -124,7 +124,7 @@ public class WithDrawPanel : UIPanelBase {
 
   
 
-  public void TiXianTitp(ref int num) {
+  public void TiXianTip(ref int num) {
     if (m_NewComeList[num].isOn) {
       Debug.Log("点击按钮为：" + num);
       int clk = ReturnStartId();
@@ -177,7 +177,7 @@ public class WithDrawPanel : UIPanelBase {
           TSingleton<GartaLioCallback>.Instance.withdraw(id, RefreshTxt, RefreshJB);
           closeState = true;
           SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
-          if (m_NewComeToggle.isOn) NewConIsOn();
+          if (m_NewComeToggle.isOn) NewComeIsOn();
           else if (m_PrimaryToggle.isOn) PrimaryIsOn();
         }
         else {
@@ -207,7 +207,7 @@ public class WithDrawPanel : UIPanelBase {
         TSingleton<GartaLioCallback>.Instance.withdraw(id, RefreshTxt, RefreshJB);
         closeState = true;
         SingletonBase<UIManager>.Instance.ClosePanel<WelfarePanel>();
-        if (m_NewComeToggle.isOn) NewConIsOn();
+        if (m_NewComeToggle.isOn) NewComeIsOn();
         else if (m_PrimaryToggle.isOn) PrimaryIsOn();
       }
     }
@@ -247,7 +247,7 @@ public class WithDrawPanel : UIPanelBase {
   public void RefreshJB(int num) {
     SingletonBase<DataManager>.Instance.PlayerData.SdkMakeRedPacketCoin(num);
     m_RedPacketCoin.text = string.Format("{0}", SingletonBase<DataManager>.Instance.PlayerData.RedPacketCoin);
-    ViewUpdate.ReshesCoin();
+    ViewUpdate.RefreshCoin();
 
   }
   public void RefreshTxt() {
@@ -264,7 +264,7 @@ public class WithDrawPanel : UIPanelBase {
       if (i <= ReturnStartId()) m_NewComeButtonList[i].gameObject.SetActive(false);
       else m_NewComeButtonList[i].gameObject.SetActive(true);
     }
-    if (m_NewComeToggle.isOn) NewConIsOn();
+    if (m_NewComeToggle.isOn) NewComeIsOn();
     else if (m_PrimaryToggle.isOn) PrimaryIsOn();
   }
   private void CheckWxState() {
@@ -282,7 +282,7 @@ public class WithDrawPanel : UIPanelBase {
   /// Goes through newcomer tiers in order: exhausted ones are unchecked, masked and disabled. The
   /// first tier with attempts is checked and the loop stops, so later tiers keep their state.
   /// </summary>
-  private void NewConIsOn() {
+  private void NewComeIsOn() {
     for (int i = 0; i < m_NewComeList.Count; i++) {
       if (TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].residue <= 0) {
 
