@@ -291,7 +291,7 @@ public class StealAIPanel : UIPanelBase
                         // one the spawned copy carries.
                         Transform waterPrefab = Resources.Load<GameObject>("Prefabs/UIPrefabs/Water").transform;
                         waterPrefab.GetChild(0).GetComponent<Text>().text = stealCount + "g";
-                        StartCoroutine(TSingleton<TipControl>.Instance.CreateObjectToMove(Resources.Load<GameObject>("Prefabs/UIPrefabs/Water"), transform, 1, GoHomeBtn.transform, waterButtonList[j].transform));
+                        StartCoroutine(TSingleton<TipControl>.Instance.CreateObjectToMove(waterPrefab.gameObject, transform, 1, GoHomeBtn.transform, waterButtonList[j].transform));
 
                         // The same truncated amount that was left behind becomes the drop's new
                         // value. This keeps stolen plus remaining equal to the original.

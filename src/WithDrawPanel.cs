@@ -309,7 +309,7 @@ public class WithDrawPanel : UIPanelBase {
       var residue = TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].residue;
       // When the last newcomer tier has no attempts left, the newcomer withdraw button is replaced
       // by a disabled display button.
-      if (i == 5 && TSingleton<GartaLioCallback>.Instance.newComeNeedList[i].residue == 0) TiXianHui();
+      if (i == 5 && residue == 0) TiXianHui();
 
       m_NewComeCountList[i].text = string.Format("剩余次数：{0}次", residue);
     }
